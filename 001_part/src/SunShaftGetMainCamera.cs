@@ -1,0 +1,18 @@
+using UnityEngine;
+
+public class SunShaftGetMainCamera : MonoBehaviour {
+
+	bool isSet;
+	void Update () {
+
+		// Retries each frame until the main camera has SunShafts, then links this transform once.
+		if(!isSet){
+		if(Camera.main.gameObject.GetComponent<SunShafts>() != null){
+			Debug.Log("called");
+			Camera.main.gameObject.GetComponent<SunShafts>().sunTransform = this.gameObject.transform;
+			isSet = true;
+		}
+		}
+	
+	}
+}
