@@ -1,8 +1,313 @@
 using UnityEngine;
 using System.Collections.Generic;
+using PlayerIOClient;
 
 public partial class GameManagerMenu : MonoBehaviour 
 {
+	public static GameManagerMenu thisInstance;
+
+	public enum DisplayScreenTypes
+	{
+		None,
+		RegisterScreen,
+		PasswordRecoveryScreen,
+		ProcessingScreen,
+		FailedLoginRetryingScreen,
+		DetectingAutoLoginScreen,
+		Deploy,
+		ServerList,
+		BuilderServerList,
+		ServerCreatorMaps,
+		BuilderServerCreatorOptions,
+		LoadingMapProcessingScreen,
+		GraphicsOptions,
+		Controls,
+		Audio,
+		ChatroomScreen,
+		ClanMenu,
+		ClanMemberList,
+		ClanList,
+		ClanApplications,
+		ClanCreator,
+		ClanProfile,
+		NetPlayerProfile,
+		VoiceMenu,
+		VoiceServerList,
+		VoiceServerCreatorOptions
+	}
+
+	public enum DisplayProfileTypes { None, Join, Report, Clan }
+
+	public GameManager gameManager;
+	public AssetBundleSceneLoader assetBundleSceneLoader;
+
+	[System.NonSerialized]
+	public DisplayScreenTypes displayScreenType = DisplayScreenTypes.None;
+	[System.NonSerialized]
+	public DisplayProfileTypes currentDisplayProfileType = DisplayProfileTypes.None;
+
+	#region //Layout
+	public Rect windowRect = new Rect(20, 20, 500, 560);
+	public int globalButtonWidth_1 = 470;
+	public int globalButtonWidth_2 = 230;
+	public int globalButtonWidth_3 = 150;
+	[System.NonSerialized]
+	public int globalButtonWidth_assigned = 230;
+	public int globalButtonHeight = 40;
+	public int globalActionButtonHeight = 50;
+	public float globalButtonSpacer = 5f;
+	public int globalScrollableAreaHeight = 400;
+	public float margin = 20f;
+	public Texture2D checkOn;
+	public Texture2D checkOff;
+	public Texture2D greenBar;
+	public Texture2D whiteMarker;
+	public GUISkin createServerGuiSkin;
+	#endregion
+
+	#region //Login
+	[System.NonSerialized]
+	public string loginTitleMessage = string.Empty;
+	[System.NonSerialized]
+	public string processingMessage = string.Empty;
+	[System.NonSerialized]
+	public string processingTypeMessage = string.Empty;
+	[System.NonSerialized]
+	public string usernameInputField = string.Empty;
+	[System.NonSerialized]
+	public string passwordInputField = string.Empty;
+	[System.NonSerialized]
+	public bool autoLogin;
+	[System.NonSerialized]
+	public bool saveUserName = true;
+	[System.NonSerialized]
+	public int loginAttempts;
+	#endregion
+
+	#region //Options
+	public static float optionSensitivityMultiplier = 10f;
+	public static float optionZoomSensitivityMultiplier = 10f;
+	public static float guiScaleOffset;
+	public static float guiYOffset;
+	public static float guiXOffsetLeftSide;
+	public static float guiXOffsetRightSide;
+	public static float lastHPTime;
+	[System.NonSerialized]
+	public int optionScaleMultiplier;
+	private Vector2 optionsListPosition;
+	#endregion
+
+	#region //Server Lists
+	[System.NonSerialized]
+	public List<RoomInfo> roomInfoList;
+	[System.NonSerialized]
+	public List<RoomInfo> voiceRoomInfoList;
+	[System.NonSerialized]
+	public Dictionary<string, string> voiceRoomDataToSend = new Dictionary<string, string>();
+	private Vector2 serverListPosition;
+	private Vector2 voiceServerListPosition;
+	private Vector2 voiceMenuListPosition;
+	private bool showFilters;
+	private int roomLength;
+	private int playersLength;
+	private int newestVersion;
+	private string newestVersionDisplay = string.Empty;
+	private bool viewingIsClanServer;
+	[System.NonSerialized]
+	public string selectedMapID = string.Empty;
+	[System.NonSerialized]
+	public string selectedSceneName = string.Empty;
+	[System.NonSerialized]
+	public int selectedMapProfileListID;
+	[System.NonSerialized]
+	public int selectedGameModeListID;
+	[System.NonSerialized]
+	public int selectedMaxPlayersListID;
+	private string serverNameInputField = string.Empty;
+	private string roomNameToSend = string.Empty;
+	private bool belongsToCreatorsClan;
+	#endregion
+
+	#region //Voice
+	public int groupIDStart = 1;
+	public int groupIDEnd = 8;
+	private List<PlayerProfile>[] groupListArray;
+	private bool showButtons;
+	private string showButtonsLabel = "SHOW BUTTONS";
+	private string pushToTalkLabel = "PUSH TO TALK";
+	#endregion
+
+	#region //Clans and Profiles
+	[System.NonSerialized]
+	public string netPlayerProfileID = string.Empty;
+	private string tempPlayerID = string.Empty;
+	private int listCounter;
+	private int listCounter2;
+	private bool viewingIsClanMemberList;
+	private bool showingConfirmKick;
+	private Vector2 clanMembersOnlineListPosition;
+	private Vector2 clanMembersListPosition;
+	private Vector2 clanListPosition;
+	private Vector2 clanApplicationsListPosition;
+	private Vector2 playerProfileListPosition;
+	private string clanNameInputField = string.Empty;
+	private string clanTagInputField = string.Empty;
+	private string clanWebSiteInputField = string.Empty;
+	private string clanDescriptionInputField = string.Empty;
+	#endregion
+
+	#region //Init
+	void Awake()
+	{
+		thisInstance = this;
+		groupListArray = new List<PlayerProfile>[groupIDEnd + 1];
+		for (int i = 0; i < groupListArray.Length; i++)
+		{
+			groupListArray[i] = new List<PlayerProfile>();
+		}
+	}
+
+	void OnDestroy()
+	{
+		if (thisInstance == this)
+		{
+			thisInstance = null;
+		}
+	}
+	#endregion
+
+	#region //Screens
+	/// <summary>
+	/// Shows the window of the current screen; None shows nothing.
+	/// </summary>
+	void OnGUI()
+	{
+		switch (displayScreenType)
+		{
+			case DisplayScreenTypes.None: break;
+			case DisplayScreenTypes.RegisterScreen: GUI.Window(0, windowRect, RegisterScreen, "LOGIN"); break;
+			case DisplayScreenTypes.PasswordRecoveryScreen: GUI.Window(0, windowRect, GlobalPasswordRecoveryScreen, "PASSWORD RECOVERY"); break;
+			case DisplayScreenTypes.ProcessingScreen: GUI.Window(0, windowRect, GlobalProcessingScreen, "PROCESSING"); break;
+			case DisplayScreenTypes.LoadingMapProcessingScreen: GUI.Window(0, windowRect, GlobalProcessingScreen, "LOADING"); break;
+			case DisplayScreenTypes.FailedLoginRetryingScreen: GUI.Window(0, windowRect, GlobalFailedLoginRetryingScreen, "LOGIN FAILED"); break;
+			case DisplayScreenTypes.DetectingAutoLoginScreen: GUI.Window(0, windowRect, GlobalDetectingAutoLoginScreen, "AUTO LOGIN"); break;
+			case DisplayScreenTypes.Deploy: GUI.Window(0, windowRect, MainMenu, "MENU"); break;
+			case DisplayScreenTypes.ServerList: GUI.Window(0, windowRect, ServerList, "GAME SERVERS"); break;
+			case DisplayScreenTypes.BuilderServerList: GUI.Window(0, windowRect, ServerList, "MAP BUILDER SERVERS"); break;
+			case DisplayScreenTypes.GraphicsOptions: GUI.Window(0, windowRect, GraphicsOptions, "GRAPHICS"); break;
+			case DisplayScreenTypes.Controls: GUI.Window(0, windowRect, Controls, "CONTROLS"); break;
+			case DisplayScreenTypes.Audio: GUI.Window(0, windowRect, Audio, "AUDIO"); break;
+			case DisplayScreenTypes.ClanMenu: GUI.Window(0, windowRect, ClanMenu, "CLAN"); break;
+			case DisplayScreenTypes.ClanMemberList: GUI.Window(0, windowRect, ClanMemberList, "CLAN MEMBERS"); break;
+			case DisplayScreenTypes.ClanList: GUI.Window(0, windowRect, ClanList, "CLANS"); break;
+			case DisplayScreenTypes.ClanApplications: GUI.Window(0, windowRect, ClanApplications, "CLAN APPLICATIONS"); break;
+			case DisplayScreenTypes.ClanCreator: GUI.Window(0, windowRect, ClanCreator, "CREATE CLAN"); break;
+			case DisplayScreenTypes.NetPlayerProfile: GUI.Window(0, windowRect, NetPlayerProfile, "PLAYER PROFILE"); break;
+			case DisplayScreenTypes.VoiceMenu: GUI.Window(0, windowRect, VoiceMenu, "VOICE"); break;
+			case DisplayScreenTypes.VoiceServerList: GUI.Window(0, windowRect, VoiceServerList, "VOICE SERVERS"); break;
+			case DisplayScreenTypes.VoiceServerCreatorOptions: GUI.Window(0, windowRect, VoiceServerCreatorOptions, "CREATE VOICE SERVER"); break;
+			default: GUI.Window(0, windowRect, NavigationOnlyScreen, displayScreenType.ToString()); break;
+		}
+	}
+
+	/// <summary>
+	/// Screens with no window of their own show the top navigation, so the player can leave them.
+	/// </summary>
+	void NavigationOnlyScreen(int id)
+	{
+		GobalTopButtonsNavigation();
+		GUI.DragWindow();
+	}
+
+	void RegisterScreen(int id)
+	{
+		TopStatusTitleMessage();
+		GUILayout.Label("Username:");
+		GUI.SetNextControlName("usernameInputField");
+		usernameInputField = GUILayout.TextField(usernameInputField);
+		GUILayout.Label("Password:");
+		GUI.SetNextControlName("passwordInputField");
+		passwordInputField = GUILayout.PasswordField(passwordInputField, '*');
+
+		GUILayout.Space(15f);
+
+		GUILayout.BeginHorizontal();
+			globalButtonWidth_assigned = globalButtonWidth_3;
+			if ( GUILayout.Button( "LOGIN", GUILayout.Width(globalButtonWidth_assigned), GUILayout.Height(globalButtonHeight) ) )
+			{
+				gameManager.StartLoginConnection( GameManager.pioCurrentRoomConnectionTypes.SimpleLogin );
+			}
+			if ( GUILayout.Button( "REGISTER", GUILayout.Width(globalButtonWidth_assigned), GUILayout.Height(globalButtonHeight) ) )
+			{
+				gameManager.StartLoginConnection( GameManager.pioCurrentRoomConnectionTypes.SimpleRegister );
+			}
+			if ( GUILayout.Button( "GUEST", GUILayout.Width(globalButtonWidth_assigned), GUILayout.Height(globalButtonHeight) ) )
+			{
+				gameManager.StartLoginConnection( GameManager.pioCurrentRoomConnectionTypes.GuestLogin );
+			}
+		GUILayout.EndHorizontal();
+
+		if ( GUILayout.Button( "FORGOT PASSWORD", GUILayout.Width(globalButtonWidth_1), GUILayout.Height(globalButtonHeight) ) )
+		{
+			displayScreenType = DisplayScreenTypes.PasswordRecoveryScreen;
+		}
+
+		GUI.DragWindow();
+	}
+	#endregion
+
+	#region //Shared Parts
+	void GobalTopButtonsNavigation()
+	{
+		GUILayout.BeginHorizontal();
+			if ( GUILayout.Button( "MENU", GUILayout.Width(110), GUILayout.Height(globalButtonHeight) ) )
+			{
+				displayScreenType = DisplayScreenTypes.Deploy;
+			}
+			if ( GUILayout.Button( "CLAN", GUILayout.Width(110), GUILayout.Height(globalButtonHeight) ) )
+			{
+				GameManager.thisInstance.RequestClanMembersListOnline(GameManager.yourClanID);
+				GameManager.thisInstance.RequestExtendedPlayerProfile(GameManager.yourPlayerID);
+				displayScreenType = DisplayScreenTypes.ClanMenu;
+			}
+			if ( GUILayout.Button( "VOICE", GUILayout.Width(110), GUILayout.Height(globalButtonHeight) ) )
+			{
+				if (GameManager.joinedVoiceRoom)
+				{
+					displayScreenType = DisplayScreenTypes.VoiceMenu;
+				}
+				else
+				{
+					gameManager.ListVoiceRooms();
+					displayScreenType = DisplayScreenTypes.VoiceServerList;
+				}
+			}
+			if ( GUILayout.Button( "CLOSE", GUILayout.Width(110), GUILayout.Height(globalButtonHeight) ) )
+			{
+				displayScreenType = DisplayScreenTypes.None;
+			}
+		GUILayout.EndHorizontal();
+	}
+
+	void TopStatusTitleMessage()
+	{
+		GUILayout.Label(loginTitleMessage);
+	}
+
+	void GroupVoiceList(List<PlayerProfile> passedPlayers, int passedCount, int passedMax, int passedGroupID, Color passedColor)
+	{
+		GUI.contentColor = passedColor;
+		GUILayout.BeginVertical("box");
+		GUILayout.Label("Group " + passedGroupID + ": " + passedCount + " / " + passedMax);
+		foreach (PlayerProfile player in passedPlayers)
+		{
+			GUILayout.Label(player.playerName);
+		}
+		GUILayout.EndVertical();
+		GUI.contentColor = Color.white;
+	}
+	#endregion
+
 	void GlobalPasswordRecoveryScreen(int id)
 	{
 		TopStatusTitleMessage();
@@ -65,7 +370,6 @@ public partial class GameManagerMenu : MonoBehaviour
 	
 	void GlobalFailedLoginRetryingScreen(int id)
 	{
-		loginAttempts++;
 		GUILayout.Label("Login Attempt #" + loginAttempts + " Failed, Retrying in 10 seconds");
 
 		GUI.DragWindow();

@@ -1,0 +1,10 @@
+/// <summary>
+/// Generic theme colour; indexes ThemeColorManager.genericColors.
+/// </summary>
+public enum ThemeColorGenerics
+{
+	None,
+	Primary,
+	Secondary,
+	Accent
+}

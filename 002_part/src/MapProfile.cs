@@ -1,0 +1,12 @@
+/// <summary>
+/// One map this client has: its ID, version, scene and song.
+/// </summary>
+[System.Serializable]
+public class MapProfile {
+
+	public string mapID = string.Empty;
+	public int mapVersionNumber = 100;
+	public string sceneName = string.Empty;
+	public string songName = string.Empty;
+
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// A networked player's component; PlayerProfile only holds a reference to it.
+/// </summary>
+public class NetworkNameTagController : MonoBehaviour {
+}

@@ -1,0 +1,170 @@
+// The host: starts the game as Unity would, runs frames, and reads one command a line (see README.md).
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using PlayerIOClient;
+using UnityEngine;
+
+namespace Example
+{
+	public static class Program
+	{
+		public const float FrameSeconds = 0.1f;
+		static List<string> lastScreen = new List<string>();
+		static readonly Dictionary<Connection, int> printedMessages = new Dictionary<Connection, int>();
+		static int printedPlays;
+
+		public static void Main(string[] args)
+		{
+			string scene = args.Length > 0 ? args[0] : "start";
+			Scenes.Setup();
+			PlayerIOService.latency = 0.3f;
+			Engine.LoadLevel(scene == "builder" ? Scenes.BuilderScene : scene == "map" ? Scenes.GameMapScene : Scenes.StartScene);
+			Engine.Step(FrameSeconds);
+			Console.WriteLine("Scene " + Application.loadedLevelName + " started. One command a line; see README.md.");
+			Print();
+			string line;
+			while ((line = Console.ReadLine()) != null)
+			{
+				line = line.Trim();
+				if (line.Length == 0 || line.StartsWith("#")) continue;
+				Console.WriteLine("> " + line);
+				try { Run(line); }
+				catch (Exception e) { Console.WriteLine("! " + e.GetType().Name + ": " + e.Message); }
+				Print();
+			}
+		}
+
+		/// <summary>Carries out one host command.</summary>
+		public static void Run(string line)
+		{
+			string[] words = line.Split(' ');
+			string rest = words.Length > 1 ? line.Substring(words[0].Length + 1) : string.Empty;
+			switch (words[0])
+			{
+				case "frames": Frames(int.Parse(words[1])); break;
+				case "click": Click(rest); Frames(2); break;
+				case "toggle": GUI.Toggle(int.Parse(words[1])); Frames(2); break;
+				case "slide": GUI.Slide(int.Parse(words[1]), float.Parse(words[2], CultureInfo.InvariantCulture)); Frames(2); break;
+				case "type": GUI.Type(words[1], words.Length > 2 ? rest.Substring(words[1].Length + 1) : string.Empty); Frames(2); break;
+				case "key": Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1])); Frames(1); break;
+				case "touch": Input.AddTouch(new Touch { phase = TouchPhase.Moved, deltaPosition = new Vector2(Number(words[1]), Number(words[2])) }); Frames(1); break;
+				case "player": Player().transform.position = new Vector3(Number(words[1]), Number(words[2]), Number(words[3])); Frames(1); break;
+				case "send": Send(Find(words[1]), words[2], words.Length > 3 ? string.Join(" ", words.Skip(3)) : null); Frames(1); break;
+				case "set": Set(Find(words[1]), words.Length > 2 ? rest.Substring(words[1].Length + 1) : string.Empty); Frames(1); break;
+				case "server": Server(words[1], words.Skip(2).ToArray()); Frames(1); break;
+				case "show": Show(Find(words[1])); break;
+				default: Console.WriteLine("? unknown command " + words[0]); break;
+			}
+		}
+
+		/// <summary>"TEXT" presses the first button of that text, "TEXT#N" the Nth.</summary>
+		static void Click(string text)
+		{
+			int mark = text.LastIndexOf('#');
+			int occurrence;
+			if (mark > 0 && int.TryParse(text.Substring(mark + 1), out occurrence)) GUI.Click(text.Substring(0, mark), occurrence);
+			else GUI.Click(text);
+		}
+
+		public static void Frames(int count) { for (int i = 0; i < count; i++) Engine.Step(FrameSeconds); }
+
+		static float Number(string text) { return float.Parse(text, CultureInfo.InvariantCulture); }
+
+		/// <summary>The scene object of that name, active or not.</summary>
+		public static GameObject Find(string name)
+		{
+			GameObject found = Engine.AllObjects().FirstOrDefault(g => g.name == name);
+			if (found == null) throw new ArgumentException("no object named " + name);
+			return found;
+		}
+
+		static GameObject Player()
+		{
+			if (VehicleManager.currentFPSPlayer != null) return VehicleManager.currentFPSPlayer;
+			GameObject player = GameObject.FindWithTag("Player") ?? GameObject.FindWithTag("TemporaryPlayer");
+			if (player == null) throw new ArgumentException("no player in this scene");
+			return player;
+		}
+
+		/// <summary>What a scene's wiring does: a message to the object, with a number, a flag, another object's collider or text.</summary>
+		public static void Send(GameObject target, string method, string arg)
+		{
+			object value = arg;
+			float number;
+			bool flag;
+			if (arg == null) value = null;
+			else if (Engine.AllObjects().Any(g => g.name == arg)) value = Find(arg).GetComponent<Collider>();
+			else if (int.TryParse(arg, out int whole)) value = whole;
+			else if (float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out number)) value = number;
+			else if (bool.TryParse(arg, out flag)) value = flag;
+			if (method == "OnClick") UICamera.currentTouch.pos = new Vector2(Screen.width / 2f, Screen.height / 2f);
+			target.SendMessage(method, value);
+		}
+
+		/// <summary>The value of an NGUI input (then submitted), popup list or progress bar on the object.</summary>
+		public static void Set(GameObject target, string text)
+		{
+			UIInput input = target.GetComponent<UIInput>();
+			UIPopupList popup = target.GetComponent<UIPopupList>();
+			UIProgressBar bar = target.GetComponent<UIProgressBar>();
+			if (input != null) { input.value = text; foreach (Action submit in input.onSubmit.ToArray()) submit(); }
+			else if (popup != null) popup.value = text;
+			else if (bar != null) bar.value = Number(text);
+			else throw new ArgumentException(target.name + " has no input, popup list or progress bar");
+		}
+
+		/// <summary>The game server sends a message to the client: voice messages on the voice room, the rest on the current room.</summary>
+		public static void Server(string type, string[] args)
+		{
+			GameManager client = GameManager.thisInstance;
+			if (client == null) throw new ArgumentException("no GameManager: the server talks to a logged-in client");
+			Connection connection = type.StartsWith("Voice") ? client.voiceConnection : client.currentConnection;
+			if (connection == null) throw new ArgumentException("not connected");
+			connection.Deliver(new Message(type, args.Cast<object>().ToArray()));
+		}
+
+		static void Show(GameObject go)
+		{
+			Console.WriteLine(go.name + (go.activeInHierarchy ? " active" : " inactive") + " layer " + go.layer + " at " + go.transform.position + " rotation " + go.transform.eulerAngles + " scale " + go.transform.localScale);
+			foreach (Component c in go.GetComponents().Skip(1))
+			{
+				string state = c.GetType().Name;
+				Renderer r = c as Renderer; Collider col = c as Collider; Behaviour b = c as Behaviour;
+				if (r != null) state += " enabled=" + r.enabled + " color=" + r.material.color;
+				if (col != null) state += " enabled=" + col.enabled + (col is SphereCollider ? " radius=" + ((SphereCollider)col).radius : string.Empty);
+				if (b != null) state += " enabled=" + b.enabled;
+				if (c is TextMesh) state += " text=" + ((TextMesh)c).text;
+				if (c is UILabel) state += " text=" + ((UILabel)c).text;
+				if (c is UIInput) state += " value=" + ((UIInput)c).value;
+				if (c is UIWidget) state += " color=" + ((UIWidget)c).color;
+				if (c is Camera) state += " background=" + ((Camera)c).backgroundColor + " far=" + ((Camera)c).farClipPlane;
+				if (c is MeshFilter && ((MeshFilter)c).mesh.colors32.Length > 0) state += " vertexColor=" + ((MeshFilter)c).mesh.colors32[0];
+				Console.WriteLine("  " + state);
+			}
+			foreach (Transform child in go.transform) Console.WriteLine("  child " + child.name + (child.gameObject.activeSelf ? string.Empty : " (inactive)"));
+		}
+
+		/// <summary>What changed: the menu's screen, Debug lines, sounds played, messages the client sent.</summary>
+		static void Print()
+		{
+			if (!GUI.Screen.SequenceEqual(lastScreen))
+			{
+				lastScreen = GUI.Screen;
+				foreach (string line in lastScreen) Console.WriteLine("  | " + line);
+				if (lastScreen.Count == 0) Console.WriteLine("  | (no window)");
+			}
+			foreach (string line in Debug.TakeLines()) Console.WriteLine("  log: " + line);
+			for (; printedPlays < AudioSource.plays.Count; printedPlays++) Console.WriteLine("  sound: " + AudioSource.plays[printedPlays]);
+			foreach (Room room in PlayerIOService.rooms)
+				foreach (Connection c in room.Connections)
+				{
+					int done;
+					printedMessages.TryGetValue(c, out done);
+					for (; done < c.Sent.Count; done++) Console.WriteLine("  sent to " + room.Id + ": " + c.Sent[done]);
+					printedMessages[c] = done;
+				}
+		}
+	}
+}
