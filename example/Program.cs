@@ -13,7 +13,7 @@ namespace Example
 		public const float FrameSeconds = 0.1f;
 		static List<string> lastScreen = new List<string>();
 		static readonly Dictionary<Connection, int> printedMessages = new Dictionary<Connection, int>();
-		static int printedPlays;
+		static int printedPlays, printedGizmos;
 
 		public static void Main(string[] args)
 		{
@@ -54,7 +54,7 @@ namespace Example
 				case "send": Send(Find(words[1]), words[2], words.Length > 3 ? string.Join(" ", words.Skip(3)) : null); Frames(1); break;
 				case "set": Set(Find(words[1]), words.Length > 2 ? rest.Substring(words[1].Length + 1) : string.Empty); Frames(1); break;
 				case "server": Server(words[1], words.Skip(2).ToArray()); Frames(1); break;
-				case "show": Show(Find(words[1])); break;
+				case "show": if (words[1] == "settings") ShowSettings(); else Show(Find(words[1])); break;
 				default: Console.WriteLine("? unknown command " + words[0]); break;
 			}
 		}
@@ -99,6 +99,7 @@ namespace Example
 			else if (int.TryParse(arg, out int whole)) value = whole;
 			else if (float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out number)) value = number;
 			else if (bool.TryParse(arg, out flag)) value = flag;
+			else if (arg.Split(',').Length == 2) value = new Vector2(Number(arg.Split(',')[0]), Number(arg.Split(',')[1]));
 			if (method == "OnClick") UICamera.currentTouch.pos = new Vector2(Screen.width / 2f, Screen.height / 2f);
 			target.SendMessage(method, value);
 		}
@@ -139,11 +140,20 @@ namespace Example
 				if (c is UILabel) state += " text=" + ((UILabel)c).text;
 				if (c is UIInput) state += " value=" + ((UIInput)c).value;
 				if (c is UIWidget) state += " color=" + ((UIWidget)c).color;
-				if (c is Camera) state += " background=" + ((Camera)c).backgroundColor + " far=" + ((Camera)c).farClipPlane;
+				if (c is Camera) state += " background=" + ((Camera)c).backgroundColor + " clear=" + ((Camera)c).clearFlags + " far=" + ((Camera)c).farClipPlane + " cull25=" + ((Camera)c).layerCullDistances[25] + " cull26=" + ((Camera)c).layerCullDistances[26];
+				if (r != null) state += " offset=" + r.sharedMaterial.mainTextureOffset;
+				if (c is UITweener) state += " duration=" + ((UITweener)c).duration;
 				if (c is MeshFilter && ((MeshFilter)c).mesh.colors32.Length > 0) state += " vertexColor=" + ((MeshFilter)c).mesh.colors32[0];
 				Console.WriteLine("  " + state);
 			}
 			foreach (Transform child in go.transform) Console.WriteLine("  child " + child.name + (child.gameObject.activeSelf ? string.Empty : " (inactive)"));
+		}
+
+		static void ShowSettings()
+		{
+			Console.WriteLine("quality level " + QualitySettings.GetQualityLevel() + ", cachedGameQuality " + GameManager.cachedGameQuality + ", shader LOD " + Shader.globalMaximumLOD + ", texture limit " + QualitySettings.masterTextureLimit
+				+ ", anti-alias " + QualitySettings.antiAliasing + ", frame rate " + Application.targetFrameRate + ", fullscreen " + Screen.fullScreen);
+			Console.WriteLine("ambient " + RenderSettings.ambientLight + ", fog " + RenderSettings.fogColor + ", time " + Time.time.ToString("0.0"));
 		}
 
 		/// <summary>What changed: the menu's screen, Debug lines, sounds played, messages the client sent.</summary>
@@ -156,6 +166,7 @@ namespace Example
 				if (lastScreen.Count == 0) Console.WriteLine("  | (no window)");
 			}
 			foreach (string line in Debug.TakeLines()) Console.WriteLine("  log: " + line);
+			for (; printedGizmos < Gizmos.calls.Count; printedGizmos++) Console.WriteLine("  gizmo: " + Gizmos.calls[printedGizmos]);
 			for (; printedPlays < AudioSource.plays.Count; printedPlays++) Console.WriteLine("  sound: " + AudioSource.plays[printedPlays]);
 			foreach (Room room in PlayerIOService.rooms)
 				foreach (Connection c in room.Connections)
