@@ -95,7 +95,7 @@ namespace Example
 			float number;
 			bool flag;
 			if (arg == null) value = null;
-			else if (Engine.AllObjects().Any(g => g.name == arg)) value = Find(arg).GetComponent<Collider>();
+			else if (Engine.AllObjects().Any(g => g.name == arg && g.GetComponent<Collider>() != null)) value = Find(arg).GetComponent<Collider>();
 			else if (int.TryParse(arg, out int whole)) value = whole;
 			else if (float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out number)) value = number;
 			else if (bool.TryParse(arg, out flag)) value = flag;
@@ -142,6 +142,7 @@ namespace Example
 				if (c is UIWidget) state += " color=" + ((UIWidget)c).color;
 				if (c is Camera) state += " background=" + ((Camera)c).backgroundColor + " clear=" + ((Camera)c).clearFlags + " far=" + ((Camera)c).farClipPlane + " cull25=" + ((Camera)c).layerCullDistances[25] + " cull26=" + ((Camera)c).layerCullDistances[26];
 				if (r != null) state += " offset=" + r.sharedMaterial.mainTextureOffset;
+				if (c is mset.Sky) state += " intensity=" + ((mset.Sky)c).appliedIntensity;
 				if (c is UITweener) state += " duration=" + ((UITweener)c).duration;
 				if (c is MeshFilter && ((MeshFilter)c).mesh.colors32.Length > 0) state += " vertexColor=" + ((MeshFilter)c).mesh.colors32[0];
 				Console.WriteLine("  " + state);

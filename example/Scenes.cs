@@ -60,6 +60,10 @@ namespace Example
 		/// <summary>The game's statics as a new process starts with them.</summary>
 		static void ResetGameState()
 		{
+			// a new process starts with no subscribers on the game's static events
+			foreach (Type type in typeof(GameManager).Assembly.GetTypes())
+				foreach (System.Reflection.FieldInfo field in type.GetFields(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public))
+					if (typeof(Delegate).IsAssignableFrom(field.FieldType) && !field.IsLiteral) field.SetValue(null, null);
 			GameManager.isEditorServer = false;
 			GameManager.currentGameMode = GameManager.GameModeTypes.NONE;
 			GameManager.joinedVoiceRoom = false;
@@ -363,7 +367,7 @@ namespace Example
 			vehicle.vehicleMeshRenderer = Blank("Helicopter", new Vector3(30, 0, 30), false, vehicle.transform).GetComponent<Renderer>();
 
 			With<NPCManager>("NPCManager", Vector3.zero).npcs = new[] { Engine.Prefab("NPCZombieBasic", go => go.AddComponent<MeshRenderer>()) };
-			Obj("NPCSpawn", new Vector3(100, 0, 100)).AddComponent<NPCSpawnPoint>();
+			Obj("NPCSpawn", new Vector3(200, 0, 200)).AddComponent<NPCSpawnPoint>();
 		}
 
 		static void BuildScenery()

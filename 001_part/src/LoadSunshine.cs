@@ -23,10 +23,9 @@ public class LoadSunshine : MonoBehaviour
       if(prefabToLoad!=null)
       {
         loadedPrefab= (GameObject)Instantiate(prefabToLoad);
+        loadedPrefab.transform.parent=gameObject.transform;
       }
 
-      // With no prefab assigned, loadedPrefab is still null at this point.
-      loadedPrefab.transform.parent=gameObject.transform;
       isLoaded=true;
     }
     else

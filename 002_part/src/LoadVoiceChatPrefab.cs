@@ -22,9 +22,10 @@ public class LoadVoiceChatPrefab : MonoBehaviour
         if (isLoaded == false)
         {
             if (prefabToLoad != null)
+            {
                 loadedPrefab = Instantiate(prefabToLoad) as GameObject;
-            // Runs even when prefabToLoad is null, in which case loadedPrefab has no value.
-            loadedPrefab.transform.parent = gameObject.transform;
+                loadedPrefab.transform.parent = gameObject.transform;
+            }
             isLoaded = true;
         }
     }

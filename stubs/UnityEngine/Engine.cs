@@ -24,6 +24,8 @@ namespace UnityEngine
 		/// <summary>Clears the scene, time, input, settings and logs, as a fresh start of the player.</summary>
 		public static void Reset()
 		{
+			// the old run's objects are destroyed, with their messages, as when the player quits
+			foreach (GameObject go in sceneObjects.ToList()) if (go.transform.parent == null) DestroyNow(go);
 			sceneObjects.Clear();
 			pendingDestroys.Clear();
 			pendingLevel = null;
@@ -146,7 +148,14 @@ namespace UnityEngine
 			object[] args = parameters.Length == 0 ? new object[0] : new[] { Convert(arg, parameters[0].ParameterType) };
 			object result;
 			try { result = method.Invoke(target, args); }
-			catch (TargetInvocationException e) { System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw(); throw; }
+			catch (TargetInvocationException e)
+			{
+				// as in Unity, the exception is logged and the frame goes on
+				Exception inner = e.InnerException;
+				string where = inner.StackTrace == null ? string.Empty : inner.StackTrace.Split('\n')[0].Trim();
+				Debug.LogError(inner.GetType().Name + ": " + inner.Message + " " + where);
+				return true;
+			}
 			IEnumerator routine = result as IEnumerator;
 			if (routine != null) target.StartCoroutine(routine);
 			return true;
@@ -291,7 +300,7 @@ namespace UnityEngine
 			for (Type t = from.GetType(); t != null && t != typeof(Component); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					bool serialized = (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && (f.Attributes & FieldAttributes.NotSerialized) == 0 && !f.IsInitOnly;
+					bool serialized = (f.IsPublic || f.IsDefined(typeof(SerializeField), false)) && !f.IsDefined(typeof(NonSerializedAttribute), false) && !f.IsInitOnly;
 					if (!serialized) continue;
 					if (f.FieldType.IsGenericType && f.FieldType.GetGenericTypeDefinition() == typeof(Dictionary<,>)) continue;
 					f.SetValue(to, Remap(f.GetValue(from), map));
