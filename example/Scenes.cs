@@ -447,6 +447,8 @@ namespace Example
 			uiCameraObject.layer = 5;
 			Camera uiCamera = uiCameraObject.AddComponent<Camera>();
 			uiCamera.cullingMask = 1 << 5;
+			uiCamera.orthographic = true;
+			uiCamera.orthographicSize = 1f;
 			uiCameraObject.AddComponent<UICamera>();
 			UICamera.currentCamera = uiCamera;
 			UIRoot uiRoot = With<UIRoot>("UIRoot", Vector3.zero);

@@ -95,6 +95,11 @@ public class BuilderActions : MonoBehaviour
 			// floors 1 and 2.
 			UpdateFloorLevels (passedObjectID, passedLevels);
 			
+			if(BuilderListWin.instance != null)
+			{
+				BuilderListWin.instance.UpdateListButtons();
+			}
+			
 			if (BuilderUtils.IsInBuilderModeOnline()) //Only select the newly added object if in online mode
 			{
 				if(mapObjects.ContainsKey(passedObjectID))
@@ -124,6 +129,11 @@ public class BuilderActions : MonoBehaviour
 		if(mapObjects.ContainsKey(passedObjectID))
 		{
 			mapObjects[passedObjectID].objectName = passedObjectName;
+			
+			if(BuilderListWin.instance != null)
+			{
+				BuilderListWin.instance.UpdateListButtons();
+			}
 			
 			// Callers that set the name from the edit field pass false so the field is not written
 			// back while being typed in.

@@ -145,6 +145,8 @@ namespace UnityEngine
 		public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
 		public float farClipPlane = 1000f;
 		public float fieldOfView = 60f;
+		public bool orthographic;
+		public float orthographicSize = 5f;
 		public float[] layerCullDistances = new float[32];
 		public int cullingMask = -1;
 
@@ -178,6 +180,7 @@ namespace UnityEngine
 		public Vector3 ViewportToWorldPoint(Vector3 viewport)
 		{
 			float nx = viewport.x * 2f - 1f, ny = viewport.y * 2f - 1f;
+			if (orthographic) return transform.position + transform.rotation * new Vector3(nx * orthographicSize * Aspect, ny * orthographicSize, viewport.z);
 			return transform.position + transform.rotation * new Vector3(nx * Tan * Aspect * viewport.z, ny * Tan * viewport.z, viewport.z);
 		}
 	}
