@@ -18,10 +18,7 @@ namespace Example
 		public static void Main(string[] args)
 		{
 			string scene = args.Length > 0 ? args[0] : "start";
-			Scenes.Setup();
-			PlayerIOService.latency = 0.3f;
-			Engine.LoadLevel(scene == "builder" ? Scenes.BuilderScene : scene == "map" ? Scenes.GameMapScene : Scenes.StartScene);
-			Engine.Step(FrameSeconds);
+			Start(scene == "builder" ? Scenes.BuilderScene : scene == "map" ? Scenes.GameMapScene : Scenes.StartScene);
 			Console.WriteLine("Scene " + Application.loadedLevelName + " started. One command a line; see README.md.");
 			Print();
 			string line;
@@ -34,6 +31,15 @@ namespace Example
 				catch (Exception e) { Console.WriteLine("! " + e.GetType().Name + ": " + e.Message); }
 				Print();
 			}
+		}
+
+		/// <summary>Starts the player on a scene; what PlayerPrefs hold stays, as on disk.</summary>
+		static void Start(string scene)
+		{
+			Scenes.Setup();
+			PlayerIOService.latency = 0.3f;
+			Engine.LoadLevel(scene);
+			Engine.Step(FrameSeconds);
 		}
 
 		/// <summary>Carries out one host command.</summary>
@@ -54,6 +60,7 @@ namespace Example
 				case "send": Send(Find(words[1]), words[2], words.Length > 3 ? string.Join(" ", words.Skip(3)) : null); Frames(1); break;
 				case "set": Set(Find(words[1]), words.Length > 2 ? rest.Substring(words[1].Length + 1) : string.Empty); Frames(1); break;
 				case "server": Server(words[1], words.Skip(2).ToArray()); Frames(1); break;
+				case "restart": Start(Application.loadedLevelName); break;
 				case "show": if (words[1] == "settings") ShowSettings(); else Show(Find(words[1])); break;
 				default: Console.WriteLine("? unknown command " + words[0]); break;
 			}

@@ -57,36 +57,30 @@ namespace Example
 			PlayerIOService.AddRoom("VoiceOne", GameManager.voiceRoomType, 2, voiceData);
 		}
 
-		/// <summary>The game's statics as a new process starts with them.</summary>
+		static Dictionary<System.Reflection.FieldInfo, object> firstStatics;
+
+		/// <summary>The game's statics as a new process starts with them: the values they had at the first start.</summary>
 		static void ResetGameState()
 		{
-			// a new process starts with no subscribers on the game's static events
-			foreach (Type type in typeof(GameManager).Assembly.GetTypes())
-				foreach (System.Reflection.FieldInfo field in type.GetFields(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public))
-					if (typeof(Delegate).IsAssignableFrom(field.FieldType) && !field.IsLiteral) field.SetValue(null, null);
-			GameManager.isEditorServer = false;
-			GameManager.currentGameMode = GameManager.GameModeTypes.NONE;
-			GameManager.joinedVoiceRoom = false;
-			GameManager.yourClanID = string.Empty;
-			GameManager.yourInviteClanID = string.Empty;
-			GameManager.yourClanRank = 0;
-			GameManager.players.Clear();
-			GameManager.voicePlayers.Clear();
-			GameManager.extendedPlayerProfiles.Clear();
-			GameManager.kickVoteRequests = GameManager.banVoteRequests = GameManager.languageFlagRequests = GameManager.hackingFlagRequests = 3;
-			GameManager._currentBuildTarget = GameManager.BuildTargetTypes.Standalone;
-			GameManager.allowMusic = true;
-			GameManager.allowClanCreationButton = true;
-			GameSoundManager.isInPlayMode = false;
-			GlobalPlayerHealth.hitPoints = 0;
-			QualityManager.shaderQualitySelectedID = 5;
-			QualityManager.cameraDrawDistanceSelectedID = 1;
-			QualityManager.bloomQualitySelectedID = 1;
-			QualityManager.glareQualitySelectedID = 1;
-			QualityManager.shadowQualitySelectedID = 1;
-			QualityManager.fogQualitySelectedID = 1;
+			if (firstStatics == null)
+			{
+				firstStatics = new Dictionary<System.Reflection.FieldInfo, object>();
+				foreach (Type type in typeof(GameManager).Assembly.GetTypes())
+					if (!type.ContainsGenericParameters)
+						foreach (System.Reflection.FieldInfo field in type.GetFields(System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.DeclaredOnly))
+							if (!field.IsLiteral && !field.IsInitOnly) firstStatics[field] = Copy(field.GetValue(null));
+			}
+			foreach (KeyValuePair<System.Reflection.FieldInfo, object> entry in firstStatics) entry.Key.SetValue(null, Copy(entry.Value));
 			SystemInfo.deviceModel = "PC";
 			UICamera.currentTouch = new UICamera.MouseOrTouch();
+		}
+
+		/// <summary>Arrays and collections are copied, so a run's changes don't reach the kept values.</summary>
+		static object Copy(object value)
+		{
+			if (value is Array) return ((Array)value).Clone();
+			if (value is System.Collections.ICollection) return Activator.CreateInstance(value.GetType(), value);
+			return value is Delegate ? null : value;
 		}
 
 		static Dictionary<string, string> RoomData(string mapID, string mapName, int version, GameManager.GameModeTypes mode, int maxPlayers, string serverName, string creator)

@@ -21,7 +21,7 @@ namespace UnityEngine
 		/// <summary>Called once a frame after the behaviours' updates (the tween stand-in uses it).</summary>
 		public static event Action FrameCallbacks;
 
-		/// <summary>Clears the scene, time, input, settings and logs, as a fresh start of the player.</summary>
+		/// <summary>Clears the scene, time, input, settings and logs, as a fresh start of the player; PlayerPrefs stay, as on disk.</summary>
 		public static void Reset()
 		{
 			// the old run's objects are destroyed, with their messages, as when the player quits
@@ -36,7 +36,6 @@ namespace UnityEngine
 			Input.Clear();
 			GUI.Reset();
 			Debug.lines.Clear();
-			PlayerPrefs.Clear();
 			Resources.assets.Clear();
 			AudioSource.plays.Clear();
 			Gizmos.calls.Clear();

@@ -68,7 +68,7 @@ namespace UnityEngine
 		public static string[] TakeLines() { string[] taken = lines.ToArray(); lines.Clear(); return taken; }
 	}
 
-	/// <summary>Kept in memory for the life of the process.</summary>
+	/// <summary>Kept in memory for the life of the process, across restarts of the player.</summary>
 	public static class PlayerPrefs
 	{
 		static readonly Dictionary<string, object> values = new Dictionary<string, object>();
@@ -81,7 +81,7 @@ namespace UnityEngine
 		public static bool HasKey(string key) { return values.ContainsKey(key); }
 		public static void DeleteKey(string key) { values.Remove(key); }
 		public static void Save() { }
-		internal static void Clear() { values.Clear(); }
+		public static void DeleteAll() { values.Clear(); }
 	}
 
 	public static class Resources

@@ -12,6 +12,7 @@ namespace Game.Tests
 	{
 		public static void Scene(string name)
 		{
+			PlayerPrefs.DeleteAll();
 			Scenes.Setup();
 			Engine.LoadLevel(name);
 			Frames(1);
