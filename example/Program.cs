@@ -149,6 +149,12 @@ namespace Example
 				if (c is UIWidget) state += " color=" + ((UIWidget)c).color;
 				if (c is Camera) state += " background=" + ((Camera)c).backgroundColor + " clear=" + ((Camera)c).clearFlags + " far=" + ((Camera)c).farClipPlane + " cull25=" + ((Camera)c).layerCullDistances[25] + " cull26=" + ((Camera)c).layerCullDistances[26];
 				if (r != null) state += " offset=" + r.sharedMaterial.mainTextureOffset;
+				if (c is GameManager)
+				{
+					GameManager client = (GameManager)c;
+					state += " room=" + (client.currentConnection == null ? "none" : client.currentConnection.Room.Id) + " voice=" + (client.voiceConnection == null ? "none" : client.voiceConnection.Room.Id)
+						+ " players=" + string.Join(",", GameManager.players.Keys) + " voicePlayers=" + string.Join(",", GameManager.voicePlayers.Keys) + " creator=" + client.gameServerCreator + " clan=" + GameManager.gameServerClanID;
+				}
 				if (c is mset.Sky) state += " intensity=" + ((mset.Sky)c).appliedIntensity;
 				if (c is UITweener) state += " duration=" + ((UITweener)c).duration;
 				if (c is MeshFilter && ((MeshFilter)c).mesh.colors32.Length > 0) state += " vertexColor=" + ((MeshFilter)c).mesh.colors32[0];

@@ -41,7 +41,7 @@ public class GameManager : MonoBehaviour {
 	#region //Game Modes
 	public enum GameModeTypes { NONE, TDM, CTP, SurvivalMMO, COOPSurvivalMMO, LobbyMenu, Race }
 	public static string[] GameModeStringTypes = { "None", "Team Deathmatch", "Capture The Point", "Survival MMO", "COOP Survival MMO", "Lobby", "Race" };
-	public static bool[] gameModeDisplayTypes = { true, true, true, true, true, true, true };
+	public static bool[] gameModeDisplayTypes = { false, true, true, true, true, false, true };
 	public static bool[] gameModeIsHiddenTypes = { true, false, false, false, false, true, false };
 	public static bool[] gameModeAvailableTypes = { false, true, true, true, true, false, false };
 

@@ -1,0 +1,142 @@
+using System.Linq;
+using Example;
+using PlayerIOClient;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	/// <summary>Server lists, joining a game or builder server, and voice rooms, from the start.</summary>
+	public class RoomTests
+	{
+		public RoomTests()
+		{
+			Play.Scene(Scenes.StartScene);
+			Play.Run("click GUEST");
+		}
+
+		static GameManagerMenu Menu { get { return GameManagerMenu.thisInstance; } }
+
+		[Fact]
+		public void GameServerListMarksFullUnknownAndOldMapsAndFilters()
+		{
+			Play.Run("click GAME SERVERS", "frames 1");
+			Assert.True(Play.Shows("Newest Version: 1.2"));
+			Assert.True(Play.Shows("5 Servers - 14 Players"));
+			Assert.Single(GUI.Screen, line => line == "[JOIN]");
+			Assert.True(Play.Shows("Full"));
+			Assert.True(Play.Shows("Update"));
+			Assert.True(Play.Shows("Old"));
+			Assert.True(Play.Shows("Town Fights"));
+			Assert.True(Play.Shows("carol"));
+			Assert.False(Play.Shows("kongcarol"));
+			Assert.False(Play.Shows("Hidden Lobby"));
+			Assert.True(Play.Shows("Ping: 35"));
+
+			Play.Run("click FILTERS");
+			Assert.Equal(5, GUI.Screen.Count(line => line.StartsWith("toggle")));
+			Assert.True(Play.Shows("Race " + ColorsCustom.redBright));
+			Play.Run("toggle 1");
+			Assert.False(Play.Shows("Town Fights"));
+			Assert.True(Play.Shows("11 Players"));
+
+			PlayerIOService.AddRoom("Later", GameManager.gameRoomType, 1, PlayerIOService.rooms[0].RoomData);
+			Play.Run("click REFRESH");
+			Assert.Equal(6, Menu.roomInfoList.Count);
+		}
+
+		[Fact]
+		public void JoinLoadsTheMapAndJoinsTheRoomWithModeAndEditorFlag()
+		{
+			Play.Run("click GAME SERVERS", "click JOIN");
+			Assert.Equal(GameManagerMenu.DisplayScreenTypes.None, Menu.displayScreenType);
+			Assert.Equal(Scenes.GameMapScene, Application.loadedLevelName);
+			Connection connection = GameManager.thisInstance.currentConnection;
+			Assert.Equal("TownTDM", connection.Room.Id);
+			Assert.Equal("1", connection.JoinData["GameMode"]);
+			Assert.Equal("False", connection.JoinData["IsEditor"]);
+			Assert.Equal(GameManager.GameModeTypes.TDM, GameManager.currentGameMode);
+			Assert.False(PlayerIOService.FindRoom(GameManager.lobbyRoomType).Connections[0].Connected);
+
+			Play.Run("server PlayerJoined simplebob Bob 1", "server PlayerJoined simplecat Cat 2", "server PlayerLeft simplecat", "server ServerInfo simplebob clan7");
+			Assert.Equal("Bob", GameManager.players.Single().Value.playerName);
+			Assert.Equal(1, GameManager.players["simplebob"].teamID);
+			Assert.Equal("simplebob", GameManager.thisInstance.gameServerCreator);
+			Assert.Equal("clan7", GameManager.gameServerClanID);
+		}
+
+		[Fact]
+		public void BuilderServerJoinsTheBuilderRoomAndCreateServerResetsSelections()
+		{
+			Play.Run("click MAP BUILDER SERVERS", "click JOIN");
+			Assert.Equal(Scenes.BuilderScene, Application.loadedLevelName);
+			Assert.Equal(GameManager.builderRoomType, GameManager.thisInstance.currentConnection.Room.RoomType);
+			Assert.Equal("True", GameManager.thisInstance.currentConnection.JoinData["IsEditor"]);
+			Assert.True(BuilderUtils.IsInBuilderModeOnline());
+
+			Play.Run("send Builder OpenMenu", "click MAP BUILDER SERVERS");
+			Menu.selectedGameModeListID = 3;
+			Play.Run("click CREATE SERVER");
+			Assert.Equal(GameManagerMenu.DisplayScreenTypes.BuilderServerCreatorOptions, Menu.displayScreenType);
+			Assert.Equal("18", Menu.selectedMapID);
+			Assert.Equal(Scenes.BuilderScene, Menu.selectedSceneName);
+			Assert.Equal(0, Menu.selectedGameModeListID);
+			Play.Run("click MENU", "click GAME SERVERS", "click CREATE SERVER");
+			Assert.Equal(GameManagerMenu.DisplayScreenTypes.ServerCreatorMaps, Menu.displayScreenType);
+		}
+
+		[Fact]
+		public void VoiceRoomsListCreateJoinAndTalk()
+		{
+			Play.Run("click VOICE", "frames 1");
+			Assert.True(Play.Shows("1 Voice Servers - 2 Chatters"));
+			Play.Run("click CREATE SERVER", "type serverNameInputField AVeryLongVoiceServerName", "toggle 1", "click CREATE NOW");
+			Connection voice = GameManager.thisInstance.voiceConnection;
+			Assert.Equal("AVeryLongVoice", voice.Room.RoomData["ServerName"]);
+			Assert.Equal("True", voice.Room.RoomData["BelongsToCreatorsClan"]);
+			Assert.True(GameManager.joinedVoiceRoom);
+			Assert.Equal(voice.Room.Id, GameManager.currentVoiceRoomID);
+			Assert.NotNull(VoiceChatRecorder.Instance);
+
+			Play.Run("server VoicePlayerJoined simplebob Bob 1", "server VoicePlayerJoined simplecat Cat 2", "server VoiceGroup 2", "server VoiceServerInfo simplebob");
+			Assert.Equal("simplebob", GameManager.voiceServerCreator);
+			int group2 = GUI.Screen.IndexOf("Group 2: 1 / 8 " + ColorsCustom.greenBright);
+			Assert.Equal("Cat " + ColorsCustom.greenBright, GUI.Screen[group2 + 1]);
+			Assert.True(GUI.Screen.IndexOf("Group 1: 1 / 8") < group2);
+			Play.Run("server VoicePlayerLeft simplecat");
+			Assert.Single(GameManager.voicePlayers);
+
+			GUI.Click("PUSH TO TALK");
+			Play.Frames(1);
+			Assert.True(VoiceChatRecorder.Instance.voiceButtonIsDown);
+			Play.Frames(1);
+			Assert.False(VoiceChatRecorder.Instance.voiceButtonIsDown);
+			GameManager.allowVoiceChat = false;
+			Play.Run("click PUSH TO TALK");
+			Assert.False(VoiceChatRecorder.Instance.voiceButtonIsDown);
+
+			Play.Run("click SHOW BUTTONS");
+			Assert.True(Play.Shows("[HIDE BUTTONS]"));
+			Play.Run("slide 1 0.3");
+			Assert.Equal(0.3f, GameManager.voiceVolume, 3);
+
+			Play.Run("click SERVER LIST", "click JOIN");
+			Assert.Equal("VoiceOne", GameManager.thisInstance.voiceConnection.Room.Id);
+			Assert.False(voice.Connected);
+			Assert.Empty(GameManager.thisInstance.voiceRoomNameToJoin);
+		}
+
+		[Fact]
+		public void FullVoiceRoomsAndNookModelsAreRefused()
+		{
+			PlayerIOService.rooms.Single(r => r.Id == "VoiceOne").RoomData["MaxPlayers"] = "2";
+			Play.Run("click VOICE");
+			Assert.True(Play.Shows("Full Game"));
+			Assert.False(Play.Shows("[JOIN]"));
+			SystemInfo.deviceModel = "BNRV200";
+			Play.Frames(2);
+			Assert.True(Play.Shows("Voice Chat is disabled for the Nook Color since there is no Microphone."));
+			Assert.False(Play.Shows("[REFRESH]"));
+		}
+	}
+}
