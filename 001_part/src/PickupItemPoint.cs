@@ -81,10 +81,10 @@ public class PickupItemPoint : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Shared by all pickup points. An instance finding it set clears it and runs its checks; one
-	/// finding it clear just sets it and skips this interval.
+	/// Each point's own: finding it set, the point clears it and runs its checks; finding it clear,
+	/// it just sets it and skips this interval.
 	/// </summary>
-	static int allowedToUpdateState = 0;
+	int allowedToUpdateState = 0;
 	// Update is called once per frame
 	void FixedUpdate () {
 

@@ -41,7 +41,7 @@ public class CustomMapLoader : MonoBehaviour {
 	public void RequestLoadEdittableMapsList(){
 
 		if(GameManager.thisInstance != null){
-			GameManager.thisInstance.pioCurrentLoginClient.BigDB.LoadRange("MapsB", "UIndex", null, GameManager.yourPlayerID, null, 100, delegate(DatabaseObject[] resultArray) {
+			GameManager.thisInstance.pioCurrentLoginClient.BigDB.LoadRange("MapsB", "UIndex", null, GameManager.yourPlayerID, GameManager.yourPlayerID, 100, delegate(DatabaseObject[] resultArray) {
 				
 				if(resultArray != null){
 					
