@@ -1,5 +1,4 @@
-// Stand-in for the Unity engine's player loop: the scene's objects, messages by name, the frame loop, scenes, cloning and destruction.
-// Not Unity API: the host (example/) and the tests drive the game through this class.
+// Stand-in for the Unity engine's player loop (not Unity API: the host and the tests drive the game through it): objects, messages by name, frames, scenes, cloning, destruction.
 using System;
 using System.Collections;
 using System.Collections.Generic;

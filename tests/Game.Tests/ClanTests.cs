@@ -12,7 +12,7 @@ namespace Game.Tests
 		public ClanTests()
 		{
 			Play.Scene(Scenes.StartScene);
-			MenuTests.Login("alice", "secret");
+			Play.Login("alice", "secret");
 		}
 
 		static GameManagerMenu Menu { get { return GameManagerMenu.thisInstance; } }

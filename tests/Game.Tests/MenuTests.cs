@@ -13,25 +13,20 @@ namespace Game.Tests
 
 		static GameManagerMenu Menu { get { return GameManagerMenu.thisInstance; } }
 
-		public static void Login(string user, string password, string button = "LOGIN")
-		{
-			Play.Run("type usernameInputField " + user, "type passwordInputField " + password, "click " + button);
-		}
-
 		[Fact]
 		public void RegisterLoginAndGuestReachTheMenuOnTheLobby()
 		{
 			Assert.True(Play.Shows("[FORGOT PASSWORD]"));
-			Login("zoe", "pw", "REGISTER");
+			Play.Login("zoe", "pw", "REGISTER");
 			Assert.Equal(GameManagerMenu.DisplayScreenTypes.Deploy, Menu.displayScreenType);
 			Assert.Equal("simplezoe", GameManager.yourPlayerID);
 			Assert.Equal(GameManager.lobbyRoomType, GameManager.thisInstance.currentConnection.Room.RoomType);
 			Assert.Equal("zoe", PlayerPrefs.GetString("username"));
 
 			Play.Scene(Scenes.StartScene);
-			Login("alice", "x", "REGISTER");
+			Play.Login("alice", "x", "REGISTER");
 			Assert.Equal("The username is already taken", Menu.loginTitleMessage);
-			Login("alice", "secret");
+			Play.Login("alice", "secret");
 			Assert.Equal("simplealice", GameManager.yourPlayerID);
 			Assert.False(GameManager.isLoggedInAsGuest);
 
@@ -45,7 +40,7 @@ namespace Game.Tests
 		[Fact]
 		public void WrongPasswordIsRefusedWithItsMessage()
 		{
-			Login("alice", "wrong");
+			Play.Login("alice", "wrong");
 			Assert.Equal(GameManagerMenu.DisplayScreenTypes.RegisterScreen, Menu.displayScreenType);
 			Assert.True(Play.Shows("Invalid username or password"));
 			Assert.Null(GameManager.thisInstance.currentConnection);

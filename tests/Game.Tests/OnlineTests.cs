@@ -28,14 +28,14 @@ namespace Game.Tests
 		static void JoinGame(string login = "alice")
 		{
 			Play.Scene(Scenes.StartScene);
-			if (login == "guest") Play.Run("click GUEST"); else MenuTests.Login(login, "secret");
+			if (login == "guest") Play.Run("click GUEST"); else Play.Login(login, "secret");
 			Play.Run("click GAME SERVERS", "click JOIN", "frames 1");
 		}
 
 		static void JoinBuilder(string login = "alice")
 		{
 			Play.Scene(Scenes.StartScene);
-			if (login == "guest") Play.Run("click GUEST"); else MenuTests.Login(login, "secret");
+			if (login == "guest") Play.Run("click GUEST"); else Play.Login(login, "secret");
 			Play.Run("click MAP BUILDER SERVERS", "click JOIN", "frames 1");
 		}
 

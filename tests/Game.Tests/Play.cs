@@ -22,6 +22,11 @@ namespace Game.Tests
 		public static void Run(params string[] commands) { foreach (string command in commands) Program.Run(command); }
 		public static GameObject Find(string name) { return Program.Find(name); }
 		public static T Get<T>(string name) where T : Component { return Find(name).GetComponent<T>(); }
+		public static void Login(string user, string password, string button = "LOGIN")
+		{
+			Run("type usernameInputField " + user, "type passwordInputField " + password, "click " + button);
+		}
+
 		public static bool Shows(string text) { return GUI.Screen.Any(line => line.Contains(text)); }
 	}
 }
