@@ -67,23 +67,28 @@ namespace UnityEngine
 			Record("toggle " + toggleCount + ": " + (result ? "[x]" : "[ ]") + label);
 			return result;
 		}
-		internal static string TextField(string text, int maxLength)
+		/// <summary>The field's text, or what the host typed into the field of the next control name.</summary>
+		static string Typed(string text, out string name)
 		{
-			string name = nextControlName;
+			name = nextControlName ?? "?";
 			nextControlName = null;
 			string typed;
-			if (name != null && pendingText.TryGetValue(name, out typed)) { text = typed; pendingText.Remove(name); }
+			if (pendingText.TryGetValue(name, out typed)) { text = typed; pendingText.Remove(name); }
+			return text;
+		}
+		internal static string TextField(string text, int maxLength)
+		{
+			string name;
+			text = Typed(text, out name);
 			if (maxLength >= 0 && text != null && text.Length > maxLength) text = text.Substring(0, maxLength);
-			Record("field " + (name ?? "?") + ": " + text);
+			Record("field " + name + ": " + text);
 			return text;
 		}
 		internal static string PasswordField(string password, char maskChar)
 		{
-			string name = nextControlName;
-			nextControlName = null;
-			string typed;
-			if (name != null && pendingText.TryGetValue(name, out typed)) { password = typed; pendingText.Remove(name); }
-			Record("field " + (name ?? "?") + ": " + new string(maskChar, password == null ? 0 : password.Length));
+			string name;
+			password = Typed(password, out name);
+			Record("field " + name + ": " + new string(maskChar, password == null ? 0 : password.Length));
 			return password;
 		}
 		internal static float Slider(float value, float min, float max)
