@@ -70,6 +70,12 @@ namespace PlayerIOClient
 	{
 		public static class QuickConnect
 		{
+			/// <summary>The account of that username or (non-empty) email; its Key is null when there is none.</summary>
+			static KeyValuePair<string, string[]> FindAccount(string usernameOrEmail)
+			{
+				return PlayerIOService.accounts.FirstOrDefault(a => string.Equals(a.Key, usernameOrEmail, StringComparison.OrdinalIgnoreCase) || (a.Value[1] != string.Empty && string.Equals(a.Value[1], usernameOrEmail, StringComparison.OrdinalIgnoreCase)));
+			}
+
 			public static void SimpleRegister(string gameId, string username, string password, string email, Callback<Client> successCallback, Callback<PlayerIOError> errorCallback)
 			{
 				PlayerIOService.Answer(() =>
@@ -85,7 +91,7 @@ namespace PlayerIOClient
 			{
 				PlayerIOService.Answer(() =>
 				{
-					KeyValuePair<string, string[]> account = PlayerIOService.accounts.FirstOrDefault(a => string.Equals(a.Key, usernameOrEmail, StringComparison.OrdinalIgnoreCase) || (a.Value[1] != string.Empty && string.Equals(a.Value[1], usernameOrEmail, StringComparison.OrdinalIgnoreCase)));
+					KeyValuePair<string, string[]> account = FindAccount(usernameOrEmail);
 					if (account.Key == null || account.Value[0] != password) { errorCallback(new PlayerIOError("Invalid username or password")); return; }
 					successCallback(new Client("simple" + account.Key));
 				});
@@ -95,7 +101,7 @@ namespace PlayerIOClient
 			{
 				PlayerIOService.Answer(() =>
 				{
-					KeyValuePair<string, string[]> account = PlayerIOService.accounts.FirstOrDefault(a => string.Equals(a.Key, usernameOrEmail, StringComparison.OrdinalIgnoreCase) || string.Equals(a.Value[1], usernameOrEmail, StringComparison.OrdinalIgnoreCase));
+					KeyValuePair<string, string[]> account = FindAccount(usernameOrEmail);
 					if (account.Key == null) { errorCallback(new PlayerIOError("Unknown username or email")); return; }
 					PlayerIOService.mails.Add("recovery mail for " + account.Key + " to " + account.Value[1]);
 					successCallback();
@@ -195,10 +201,8 @@ namespace PlayerIOClient
 		public readonly string Type;
 		readonly List<object> values = new List<object>();
 		public Message(string type, params object[] parameters) { Type = type; values.AddRange(parameters); }
-		public static Message Create(string type, params object[] parameters) { return new Message(type, parameters); }
 		public void Add(object value) { values.Add(value); }
 		public int Count { get { return values.Count; } }
-		public object this[int index] { get { return values[index]; } }
 		public string GetString(uint index) { return Convert.ToString(values[(int)index], System.Globalization.CultureInfo.InvariantCulture); }
 		public int GetInt(uint index) { return Convert.ToInt32(values[(int)index], System.Globalization.CultureInfo.InvariantCulture); }
 		public long GetLong(uint index) { return Convert.ToInt64(values[(int)index], System.Globalization.CultureInfo.InvariantCulture); }
@@ -248,7 +252,6 @@ namespace PlayerIOClient
 		public float GetFloat(string property) { return Convert.ToSingle(Get(property)); }
 		public bool GetBool(string property) { return (bool)Get(property); }
 		public DateTime GetDateTime(string property) { return (DateTime)Get(property); }
-		public DatabaseObject GetObject(string property) { return (DatabaseObject)Get(property); }
 		public DatabaseArray GetArray(string property) { return (DatabaseArray)Get(property); }
 		object Get(string property)
 		{

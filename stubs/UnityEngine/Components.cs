@@ -196,13 +196,11 @@ namespace UnityEngine
 		/// <summary>Every clip played, in order, with its volume scale: what the host and tests read.</summary>
 		public static readonly List<string> plays = new List<string>();
 		public float volume = 1f;
-		public bool isPlaying;
 		public void PlayOneShot(AudioClip clip, float volumeScale)
 		{
 			plays.Add((clip == null ? "null" : clip.name) + " x" + volumeScale.ToString("0.##") + " on " + gameObject.name);
-			isPlaying = true;
 		}
-		public void Stop() { isPlaying = false; plays.Add("stop on " + gameObject.name); }
+		public void Stop() { plays.Add("stop on " + gameObject.name); }
 		public static void PlayClipAtPoint(AudioClip clip, Vector3 position) { plays.Add((clip == null ? "null" : clip.name) + " at " + position); }
 	}
 

@@ -70,7 +70,6 @@ namespace UnityEngine
 			if (!scenes.ContainsKey(name)) sceneOrder.Add(name);
 			scenes[name] = build;
 		}
-		public static bool HasScene(string name) { return scenes.ContainsKey(name); }
 
 		static string pendingLevel;
 
@@ -185,12 +184,6 @@ namespace UnityEngine
 			Input.EndFrame();
 			ProcessDestroys();
 			if (pendingLevel != null) { string level = pendingLevel; pendingLevel = null; LoadLevel(level); }
-		}
-
-		/// <summary>Runs frames of the given length until the given seconds have passed.</summary>
-		public static void Run(float seconds, float deltaTime = 0.1f)
-		{
-			for (float t = 0; t < seconds - 1e-4f; t += deltaTime) Step(deltaTime);
 		}
 
 		static bool Alive(MonoBehaviour b) { return !b.destroyed && b.enabled && b.gameObject.activeInHierarchy; }

@@ -211,6 +211,5 @@ namespace UnityEngine
 			Engine.Advance(c);
 			return c;
 		}
-		public void StopAllCoroutines() { coroutines.Clear(); }
 	}
 }
