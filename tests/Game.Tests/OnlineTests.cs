@@ -25,19 +25,16 @@ namespace Game.Tests
 			GameManager.thisInstance.pioCurrentLoginClient.BigDB.LoadOrCreate(GameManager.mapsTable, id.ToString(), o => o.Set("I", id).Set("N", name).Set("U", creator).Set("V", version).Set("M", 1).Set("D", System.DateTime.Now).Set("E", System.DateTime.Now), e => { });
 		}
 
-		static void JoinGame(string login = "alice")
+		/// <summary>Logs in from the start and joins the first room of the list that the button opens.</summary>
+		static void Join(string listButton, string login = "alice")
 		{
 			Play.Scene(Scenes.StartScene);
 			if (login == "guest") Play.Run("click GUEST"); else Play.Login(login, "secret");
-			Play.Run("click GAME SERVERS", "click JOIN", "frames 1");
+			Play.Run("click " + listButton, "click JOIN", "frames 1");
 		}
 
-		static void JoinBuilder(string login = "alice")
-		{
-			Play.Scene(Scenes.StartScene);
-			if (login == "guest") Play.Run("click GUEST"); else Play.Login(login, "secret");
-			Play.Run("click MAP BUILDER SERVERS", "click JOIN", "frames 1");
-		}
+		static void JoinGame() { Join("GAME SERVERS"); }
+		static void JoinBuilder(string login = "alice") { Join("MAP BUILDER SERVERS", login); }
 
 		[Fact]
 		public void PickupsAskTheirTypeShowItAndAreTakenThenComeBack()
