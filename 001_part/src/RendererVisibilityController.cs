@@ -18,6 +18,7 @@ public class RendererVisibilityController : MonoBehaviour {
 			GameObject tempCameraObject = GameObject.FindWithTag("TemporaryCamera");
 			player = tempCameraObject.transform;
 		}
+		currentVisibility = this.renderer.enabled;
 		CheckVisibility();
 
 	}

@@ -218,9 +218,17 @@ public class GameManager : MonoBehaviour {
 			PlayerPrefs.Save();
 		}
 
-		passedClient.Multiplayer.CreateJoinRoom(lobbyRoomType, lobbyRoomType, true, null, null, delegate(Connection connection) {
+		JoinLobby("Logged in as " + passedUsername);
+	}
+
+	/// <summary>
+	/// The lobby is the current room while the player is in the menu; the message is shown once
+	/// it is joined.
+	/// </summary>
+	private void JoinLobby(string passedTitleMessage){
+		pioCurrentLoginClient.Multiplayer.CreateJoinRoom(lobbyRoomType, lobbyRoomType, true, null, null, delegate(Connection connection) {
 			SetCurrentConnection(connection);
-			menu.loginTitleMessage = "Logged in as " + passedUsername;
+			menu.loginTitleMessage = passedTitleMessage;
 			menu.displayScreenType = GameManagerMenu.DisplayScreenTypes.Deploy;
 		}, LoginFailed);
 	}
@@ -298,9 +306,16 @@ public class GameManager : MonoBehaviour {
 
 	#region //Joining Rooms
 	/// <summary>
-	/// Sent by the scene loader once the map's scene is up: joins the chosen game or builder room.
+	/// Sent by the scene loader once the map's scene is up: leaves the lobby, so that no request
+	/// of the new map goes there, and joins the chosen game or builder room. A join that fails
+	/// goes back to the lobby.
 	/// </summary>
 	public void SceneLoaded(){
+
+		if(currentConnection != null){
+			currentConnection.Disconnect();
+			currentConnection = null;
+		}
 
 		Dictionary<string, string> joinData = new Dictionary<string, string>();
 		joinData["GameMode"] = ((int)currentGameMode).ToString();
@@ -309,10 +324,10 @@ public class GameManager : MonoBehaviour {
 		pioCurrentLoginClient.Multiplayer.CreateJoinRoom(roomNameToJoin, isEditorServer ? builderRoomType : gameRoomType, true, null, joinData, delegate(Connection connection) {
 			players.Clear();
 			SetCurrentConnection(connection);
+			menu.loginTitleMessage = "Joined " + connection.Room.Id;
 			menu.displayScreenType = GameManagerMenu.DisplayScreenTypes.None;
 		}, delegate(PlayerIOError error) {
-			menu.loginTitleMessage = error.Message;
-			menu.displayScreenType = GameManagerMenu.DisplayScreenTypes.Deploy;
+			JoinLobby(error.Message);
 		});
 	}
 
@@ -323,6 +338,10 @@ public class GameManager : MonoBehaviour {
 
 		string roomToJoin = voiceRoomNameToJoin;
 		voiceRoomNameToJoin = string.Empty;
+		// the voice menu opens at once and talks to the recorder the prefab holds
+		if(LoadVoiceChatPrefab.thisInstance != null){
+			LoadVoiceChatPrefab.thisInstance.LoadVoicePrefab();
+		}
 
 		Callback<Connection> joined = delegate(Connection connection) {
 			if(voiceConnection != null){
@@ -334,9 +353,6 @@ public class GameManager : MonoBehaviour {
 			joinedVoiceRoom = true;
 			currentVoiceRoomID = connection.Room.Id;
 			menu.loginTitleMessage = "Joined " + currentVoiceRoomID;
-			if(LoadVoiceChatPrefab.thisInstance != null){
-				LoadVoiceChatPrefab.thisInstance.LoadVoicePrefab();
-			}
 		};
 		Callback<PlayerIOError> failed = delegate(PlayerIOError error) {
 			menu.loginTitleMessage = error.Message;
@@ -566,6 +582,9 @@ public class GameManager : MonoBehaviour {
 			foreach(long objectID in new List<long>(BuilderActions.instance.mapObjects.Keys)){
 				RequestRemoveMapObject(objectID);
 			}
+			if(MapWin.instance != null && MapWin.instance.selectedMapID == BuilderManager.instance.currentMapProfile.mapID){
+				MapWin.instance.selectedMapID = 0;
+			}
 			BuilderManager.instance.ClearMap();
 			menu.loginTitleMessage = "Map Deleted";
 		}, delegate(PlayerIOError error) {
@@ -585,6 +604,9 @@ public class GameManager : MonoBehaviour {
 		// rooms
 		case "PlayerJoined":
 			players[m.GetString(0)] = new PlayerProfile{ playerID = m.GetString(0), playerName = m.GetString(1), teamID = m.GetInt(2) };
+			if(m.GetString(0) == yourPlayerID){
+				myTeamID = m.GetInt(2);
+			}
 			break;
 		case "PlayerLeft":
 			players.Remove(m.GetString(0));

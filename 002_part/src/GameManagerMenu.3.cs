@@ -226,7 +226,7 @@ public partial class GameManagerMenu : MonoBehaviour {
                             }
                         }
 
-                        GameInfoLabel(room.RoomData["MapName"] + " v" + currentMapVersionDisplay, 160, GameManager.GameModeTypes.NONE);
+                        GameInfoLabel(room.RoomData["MapName"] + " v" + currentMapVersionDisplay.ToString("0.##"), 160, GameManager.GameModeTypes.NONE);
                         GUILayout.EndHorizontal();
                         GUILayout.EndVertical();
 

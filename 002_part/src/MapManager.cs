@@ -21,10 +21,16 @@ public class MapManager : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Null for a map this client does not have.
+	/// Map IDs are one set across both lists: an ID the named list lacks is looked up in the
+	/// other. Null for a map this client does not have.
 	/// </summary>
 	public static MapProfile GetMapProfile(string passedMapID, bool passedIsEditor){
 		foreach(MapProfile profile in Profiles(passedIsEditor)){
+			if(profile.mapID == passedMapID){
+				return profile;
+			}
+		}
+		foreach(MapProfile profile in Profiles(!passedIsEditor)){
 			if(profile.mapID == passedMapID){
 				return profile;
 			}

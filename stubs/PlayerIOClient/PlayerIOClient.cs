@@ -103,6 +103,7 @@ namespace PlayerIOClient
 				{
 					KeyValuePair<string, string[]> account = FindAccount(usernameOrEmail);
 					if (account.Key == null) { errorCallback(new PlayerIOError("Unknown username or email")); return; }
+					if (account.Value[1] == string.Empty) { errorCallback(new PlayerIOError("The account has no email address to send to")); return; }
 					PlayerIOService.mails.Add("recovery mail for " + account.Key + " to " + account.Value[1]);
 					successCallback();
 				});

@@ -43,7 +43,7 @@ namespace UnityEngine
 			Shader.globalMaximumLOD = int.MaxValue;
 			Screen.fullScreen = false;
 			Application.loadedLevelName = string.Empty;
-			Random.InitState(0);
+			Random.InitState((int)DateTime.Now.Ticks);
 		}
 
 		/// <summary>Makes a prefab: an object outside the scene that only Instantiate brings in.</summary>

@@ -88,6 +88,10 @@ namespace Game.Tests
 			Assert.False(Play.Get<Renderer>("Bush").enabled);
 			Assert.False(Play.Get<Renderer>("FarTree").enabled);
 			Assert.Equal(0, QualitySettings.GetQualityLevel());
+
+			Application.LoadLevel(Scenes.GameMapScene);
+			Play.Frames(2);
+			Assert.False(Play.Get<Renderer>("FarTree").enabled);
 		}
 
 		[Fact]

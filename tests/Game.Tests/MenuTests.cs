@@ -35,6 +35,10 @@ namespace Game.Tests
 			Assert.StartsWith("Guest", GameManager.yourPlayerID);
 			Assert.True(GameManager.isLoggedInAsGuest);
 			Assert.Equal(GameManagerMenu.DisplayScreenTypes.Deploy, Menu.displayScreenType);
+			string firstGuest = GameManager.yourPlayerID;
+			Play.Scene(Scenes.StartScene);
+			Play.Run("click GUEST");
+			Assert.NotEqual(firstGuest, GameManager.yourPlayerID);
 		}
 
 		[Fact]
@@ -81,6 +85,9 @@ namespace Game.Tests
 			Assert.Single(PlayerIOService.mails);
 			Play.Run("click FORGOT PASSWORD", "type usernameInputField nobody", "click Recover Password");
 			Assert.Equal("Unknown username or email", Menu.loginTitleMessage);
+			PlayerIOService.AddAccount("zoe", "pw", string.Empty);
+			Play.Run("click FORGOT PASSWORD", "type usernameInputField zoe", "click Recover Password");
+			Assert.Equal("The account has no email address to send to", Menu.loginTitleMessage);
 			Assert.Single(PlayerIOService.mails);
 		}
 

@@ -201,6 +201,10 @@ namespace Game.Tests
 			Play.Run("send Builder RequestDeleteCurrentMap");
 			Assert.Null(Record(mapID.ToString()));
 			Assert.Equal("New Map", Play.Get<UILabel>("MapName").text);
+			Assert.Equal(0, MapWin.instance.selectedMapID);
+			Play.Run("send Builder RequestBuilderLoadMap", "send Builder SaveMap");
+			Assert.True(Play.Find("MapSaveAs").activeSelf);
+			Assert.Null(Record("0"));
 		}
 
 		[Fact]

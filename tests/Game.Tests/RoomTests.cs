@@ -32,6 +32,7 @@ namespace Game.Tests
 			Assert.False(Play.Shows("kongcarol"));
 			Assert.False(Play.Shows("Hidden Lobby"));
 			Assert.True(Play.Shows("Ping: 35"));
+			Assert.True(Play.Shows("Town v0.99"));
 
 			Play.Run("click FILTERS");
 			Assert.Equal(5, GUI.Screen.Count(line => line.StartsWith("toggle")));
@@ -57,12 +58,37 @@ namespace Game.Tests
 			Assert.Equal("False", connection.JoinData["IsEditor"]);
 			Assert.Equal(GameManager.GameModeTypes.TDM, GameManager.currentGameMode);
 			Assert.False(PlayerIOService.FindRoom(GameManager.lobbyRoomType).Connections[0].Connected);
+			Assert.Equal("Joined TownTDM", Menu.loginTitleMessage);
 
 			Play.Run("server PlayerJoined simplebob Bob 1", "server PlayerJoined simplecat Cat 2", "server PlayerLeft simplecat", "server ServerInfo simplebob clan7");
+			Assert.Equal(1, GameManager.myTeamID);
+			Play.Run("server PlayerJoined " + GameManager.yourPlayerID + " Me 2");
+			Assert.Equal(2, GameManager.myTeamID);
+			GameManager.players.Remove(GameManager.yourPlayerID);
 			Assert.Equal("Bob", GameManager.players.Single().Value.playerName);
 			Assert.Equal(1, GameManager.players["simplebob"].teamID);
 			Assert.Equal("simplebob", GameManager.thisInstance.gameServerCreator);
 			Assert.Equal("clan7", GameManager.gameServerClanID);
+		}
+
+		[Fact]
+		public void JoinLeavesTheLobbyAtOnceAndAFailedJoinGoesBackToIt()
+		{
+			PlayerIOService.latency = 0.3f;
+			Play.Run("click GAME SERVERS", "frames 3", "click JOIN");
+			Connection lobby = PlayerIOService.FindRoom(GameManager.lobbyRoomType).Connections[0];
+			PlayerIOService.FindRoom("TownTDM").RoomType = GameManager.voiceRoomType;
+			Play.Frames(1);
+			Assert.False(lobby.Connected);
+			Assert.Null(GameManager.thisInstance.currentConnection);
+			GameManager.thisInstance.RequestHelicopter("x0|y0|z0");
+			Assert.Empty(lobby.Sent);
+
+			Play.Frames(8);
+			Assert.Equal(GameManager.lobbyRoomType, GameManager.thisInstance.currentConnection.Room.Id);
+			Assert.True(GameManager.thisInstance.currentConnection.Connected);
+			Assert.Equal(GameManagerMenu.DisplayScreenTypes.Deploy, Menu.displayScreenType);
+			Assert.Equal("Room TownTDM is not of type Game", Menu.loginTitleMessage);
 		}
 
 		[Fact]
@@ -73,6 +99,9 @@ namespace Game.Tests
 			Assert.Equal(GameManager.builderRoomType, GameManager.thisInstance.currentConnection.Room.RoomType);
 			Assert.Equal("True", GameManager.thisInstance.currentConnection.JoinData["IsEditor"]);
 			Assert.True(BuilderUtils.IsInBuilderModeOnline());
+			Play.Run("send Builder OpenMenu", "click AUDIO");
+			Assert.Equal("Builder", AudioSource.plays.Last().Split(' ')[0]);
+			Assert.True(Play.Shows("slider 3"));
 
 			Play.Run("send Builder OpenMenu", "click MAP BUILDER SERVERS");
 			Menu.selectedGameModeListID = 3;
@@ -90,7 +119,10 @@ namespace Game.Tests
 		{
 			Play.Run("click VOICE", "frames 1");
 			Assert.True(Play.Shows("1 Voice Servers - 2 Chatters"));
-			Play.Run("click CREATE SERVER", "type serverNameInputField AVeryLongVoiceServerName", "toggle 1", "click CREATE NOW");
+			PlayerIOService.latency = 0.3f;
+			Play.Run("click CREATE SERVER", "type serverNameInputField AVeryLongVoiceServerName", "toggle 1", "click CREATE NOW", "frames 3");
+			Assert.DoesNotContain(Debug.TakeLines(), line => line.Contains("Exception"));
+			PlayerIOService.latency = 0;
 			Connection voice = GameManager.thisInstance.voiceConnection;
 			Assert.Equal("AVeryLongVoice", voice.Room.RoomData["ServerName"]);
 			Assert.Equal("True", voice.Room.RoomData["BelongsToCreatorsClan"]);
@@ -124,6 +156,13 @@ namespace Game.Tests
 			Assert.Equal("VoiceOne", GameManager.thisInstance.voiceConnection.Room.Id);
 			Assert.False(voice.Connected);
 			Assert.Empty(GameManager.thisInstance.voiceRoomNameToJoin);
+
+			Play.Run("click SERVER LIST");
+			PlayerIOService.rooms.Remove(PlayerIOService.FindRoom("VoiceOne"));
+			PlayerIOService.latency = 0.3f;
+			Play.Run("click JOIN", "frames 3");
+			Assert.True(Play.Shows("Unknown room VoiceOne"));
+			Assert.DoesNotContain(Debug.TakeLines(), line => line.Contains("Exception"));
 		}
 
 		[Fact]
