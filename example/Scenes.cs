@@ -23,14 +23,14 @@ namespace Example
 		{
 			return new[]
 			{
-				new MapProfile { mapID = "1", mapVersionNumber = 100, sceneName = GameMapScene, songName = "Town" },
-				new MapProfile { mapID = "2", mapVersionNumber = 100, sceneName = GameMapScene, songName = "Farm" },
+				new MapProfile { mapID = "1", mapName = "Town", mapVersionNumber = 100, sceneName = GameMapScene, songName = "Town" },
+				new MapProfile { mapID = "2", mapName = "Farm", mapVersionNumber = 100, sceneName = GameMapScene, songName = "Farm" },
 			};
 		}
 
 		public static MapProfile[] BuilderMaps()
 		{
-			return new[] { new MapProfile { mapID = "18", mapVersionNumber = 105, sceneName = BuilderScene, songName = "Builder" } };
+			return new[] { new MapProfile { mapID = "18", mapName = "Builder", mapVersionNumber = 105, sceneName = BuilderScene, songName = "Builder" } };
 		}
 
 		/// <summary>A fresh player with every scene registered under the names MapManager's profiles give, and the service's other servers.</summary>

@@ -307,8 +307,8 @@ public class GameManager : MonoBehaviour {
 	#region //Joining Rooms
 	/// <summary>
 	/// Sent by the scene loader once the map's scene is up: leaves the lobby, so that no request
-	/// of the new map goes there, and joins the chosen game or builder room. A join that fails
-	/// goes back to the lobby.
+	/// of the new map goes there, and joins the chosen game or builder room, or creates one with
+	/// the menu's room data when none is chosen. A join that fails goes back to the lobby.
 	/// </summary>
 	public void SceneLoaded(){
 
@@ -321,7 +321,8 @@ public class GameManager : MonoBehaviour {
 		joinData["GameMode"] = ((int)currentGameMode).ToString();
 		joinData["IsEditor"] = isEditorServer.ToString();
 
-		pioCurrentLoginClient.Multiplayer.CreateJoinRoom(roomNameToJoin, isEditorServer ? builderRoomType : gameRoomType, true, null, joinData, delegate(Connection connection) {
+		Dictionary<string, string> roomData = roomNameToJoin == string.Empty ? menu.roomDataToSend : null;
+		pioCurrentLoginClient.Multiplayer.CreateJoinRoom(roomNameToJoin, isEditorServer ? builderRoomType : gameRoomType, true, roomData, joinData, delegate(Connection connection) {
 			players.Clear();
 			SetCurrentConnection(connection);
 			menu.loginTitleMessage = "Joined " + connection.Room.Id;

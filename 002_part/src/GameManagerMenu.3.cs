@@ -472,7 +472,13 @@ public partial class GameManagerMenu : MonoBehaviour {
         }
         GUILayout.EndHorizontal();
 
-        GUILayout.Label("Voice Server Name:");
+        ServerNameAndClanFields("Voice Server Name:");
+
+        GUI.DragWindow();
+    }
+
+    private void ServerNameAndClanFields(string passedNameLabel) {
+        GUILayout.Label(passedNameLabel);
         GUI.SetNextControlName("serverNameInputField");
         // Names are capped at 14 characters and copied into roomNameToSend every frame, so CREATE
         // NOW uses the text as of the previous draw.
@@ -486,8 +492,107 @@ public partial class GameManagerMenu : MonoBehaviour {
         GUILayout.Label("Moderators can Kick, Admins can Ban");
         GUILayout.EndVertical();
         GUILayout.EndHorizontal();
+    }
 
+    private void ServerCreatorMaps(int id) {
+        GobalTopButtonsNavigation();
+        GUI.skin = createServerGuiSkin;
+
+        GUILayout.Label("Map:");
+        string[] mapNames = new string[MapManager.instance.mapProfiles.Length];
+        for (int i = 0; i < mapNames.Length; i++) {
+            mapNames[i] = MapManager.GetMapProfileByArrayID(i, false).mapName;
+        }
+        // The chosen map is applied on every draw, so the first entry counts as chosen when the
+        // screen opens.
+        selectedMapProfileListID = SelectionButtons(mapNames, selectedMapProfileListID, globalButtonWidth_3);
+        MapProfile chosenMap = MapManager.GetMapProfileByArrayID(selectedMapProfileListID, false);
+        selectedMapID = chosenMap.mapID;
+        selectedSceneName = chosenMap.sceneName;
+        GameManager.mapNameToDownload = chosenMap.mapID;
+
+        ServerCreatorOptions(false);
         GUI.DragWindow();
+    }
+
+    private void BuilderServerCreatorOptions(int id) {
+        GobalTopButtonsNavigation();
+        GUI.skin = createServerGuiSkin;
+        ServerCreatorOptions(true);
+        GUI.DragWindow();
+    }
+
+    /// <summary>
+    /// Game mode, player limit, name and clan flag of a new game or builder server, and CREATE
+    /// NOW, which loads the chosen map's scene; GameManager.SceneLoaded then creates the room
+    /// with roomDataToSend, as no room name is given to join.
+    /// </summary>
+    private void ServerCreatorOptions(bool passedIsEditorServer) {
+        // Only the modes that are available can be chosen; selectedGameModeListID counts within
+        // them.
+        List<int> availableModes = new List<int>();
+        List<string> availableModeNames = new List<string>();
+        for (int i = 0; i < GameManager.gameModeAvailableTypes.Length; i++) {
+            if (GameManager.gameModeAvailableTypes[i]) {
+                availableModes.Add(i);
+                availableModeNames.Add(GameManager.GameModeStringTypes[i]);
+            }
+        }
+        GUILayout.Label("Game Mode:");
+        selectedGameModeListID = SelectionButtons(availableModeNames.ToArray(), selectedGameModeListID, 110);
+
+        string[] maxPlayersNames = new string[maxPlayersTypes.Length];
+        for (int i = 0; i < maxPlayersTypes.Length; i++) {
+            maxPlayersNames[i] = maxPlayersTypes[i].ToString();
+        }
+        GUILayout.Label("Max Players:");
+        selectedMaxPlayersListID = SelectionButtons(maxPlayersNames, selectedMaxPlayersListID, 110);
+
+        ServerNameAndClanFields("Server Name:");
+
+        if (GUILayout.Button("CREATE NOW", GUILayout.Width(470), GUILayout.Height(globalActionButtonHeight))) {
+            MapProfile chosenMap = MapManager.GetMapProfile(selectedMapID, passedIsEditorServer);
+            GameManager.GameModeTypes chosenMode = (GameManager.GameModeTypes)availableModes[selectedGameModeListID];
+            // The keys the server lists read; the creator, ping and clan keys are filled in by the
+            // game server, as for voice servers.
+            roomDataToSend.Clear();
+            roomDataToSend["MapID"] = chosenMap.mapID;
+            roomDataToSend["MapName"] = chosenMap.mapName;
+            roomDataToSend["MapVersionNumber"] = chosenMap.mapVersionNumber.ToString();
+            roomDataToSend["GameMode"] = ((int)chosenMode).ToString();
+            roomDataToSend["MaxPlayers"] = maxPlayersTypes[selectedMaxPlayersListID].ToString();
+            roomDataToSend["ServerName"] = roomNameToSend;
+            roomDataToSend["ServerCreator"] = string.Empty;
+            roomDataToSend["CurrentPing"] = string.Empty;
+            roomDataToSend["BelongsToCreatorsClan"] = belongsToCreatorsClan.ToString();
+            roomDataToSend["BelongsToClanID"] = "YES";
+            roomDataToSend["BelongsToClanName"] = "YES";
+            roomDataToSend["BelongsToClanTag"] = "YES";
+
+            GameManager.currentGameMode = chosenMode;
+            GameManager.isEditorServer = passedIsEditorServer;
+            gameManager.roomNameToJoin = string.Empty;
+            assetBundleSceneLoader.LoadScene(selectedSceneName, "SceneLoaded");
+            loginTitleMessage = "Loading";
+            displayScreenType = DisplayScreenTypes.LoadingMapProcessingScreen;
+        }
+    }
+
+    /// <summary>
+    /// One button per entry, the chosen one tinted green; returns the entry pressed, or the one
+    /// chosen before.
+    /// </summary>
+    private int SelectionButtons(string[] passedEntries, int passedSelectedID, int passedWidth) {
+        GUILayout.BeginHorizontal();
+        for (int i = 0; i < passedEntries.Length; i++) {
+            if (i == passedSelectedID) GUI.contentColor = ColorsCustom.greenBright;
+            if (GUILayout.Button(passedEntries[i], GUILayout.Width(passedWidth), GUILayout.Height(globalButtonHeight))) {
+                passedSelectedID = i;
+            }
+            GUI.contentColor = Color.white;
+        }
+        GUILayout.EndHorizontal();
+        return passedSelectedID;
     }
 
     private int RoomGameModeIndex(RoomInfo room) {

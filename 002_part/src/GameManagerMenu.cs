@@ -104,6 +104,9 @@ public partial class GameManagerMenu : MonoBehaviour
 	public List<RoomInfo> voiceRoomInfoList;
 	[System.NonSerialized]
 	public Dictionary<string, string> voiceRoomDataToSend = new Dictionary<string, string>();
+	[System.NonSerialized]
+	public Dictionary<string, string> roomDataToSend = new Dictionary<string, string>();
+	public int[] maxPlayersTypes = { 8, 12, 16, 24 };
 	private Vector2 serverListPosition;
 	private Vector2 voiceServerListPosition;
 	private Vector2 voiceMenuListPosition;
@@ -194,6 +197,8 @@ public partial class GameManagerMenu : MonoBehaviour
 			case DisplayScreenTypes.Deploy: GUI.Window(0, windowRect, MainMenu, "MENU"); break;
 			case DisplayScreenTypes.ServerList: GUI.Window(0, windowRect, ServerList, "GAME SERVERS"); break;
 			case DisplayScreenTypes.BuilderServerList: GUI.Window(0, windowRect, ServerList, "MAP BUILDER SERVERS"); break;
+			case DisplayScreenTypes.ServerCreatorMaps: GUI.Window(0, windowRect, ServerCreatorMaps, "CREATE GAME SERVER"); break;
+			case DisplayScreenTypes.BuilderServerCreatorOptions: GUI.Window(0, windowRect, BuilderServerCreatorOptions, "CREATE MAP BUILDER SERVER"); break;
 			case DisplayScreenTypes.GraphicsOptions: GUI.Window(0, windowRect, GraphicsOptions, "GRAPHICS"); break;
 			case DisplayScreenTypes.Controls: GUI.Window(0, windowRect, Controls, "CONTROLS"); break;
 			case DisplayScreenTypes.Audio: GUI.Window(0, windowRect, Audio, "AUDIO"); break;

@@ -115,6 +115,41 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void CreateGameServerWithChosenMapModeLimitAndName()
+		{
+			Play.Run("click GAME SERVERS", "click CREATE SERVER", "click Farm", "click Capture The Point", "click 16", "type serverNameInputField My Very Long Server Name", "click CREATE NOW", "frames 2");
+			Assert.Equal(Scenes.GameMapScene, Application.loadedLevelName);
+			Room room = GameManager.thisInstance.currentConnection.Room;
+			Assert.Equal(GameManager.gameRoomType, room.RoomType);
+			Assert.Equal("2", room.RoomData["MapID"]);
+			Assert.Equal("Farm", room.RoomData["MapName"]);
+			Assert.Equal("100", room.RoomData["MapVersionNumber"]);
+			Assert.Equal("2", room.RoomData["GameMode"]);
+			Assert.Equal("16", room.RoomData["MaxPlayers"]);
+			Assert.Equal("My Very Long S", room.RoomData["ServerName"]);
+			Assert.Equal(GameManager.GameModeTypes.CTP, GameManager.currentGameMode);
+
+			Play.Run("server PlayerDamage 500", "click GAME SERVERS");
+			int name = GUI.Screen.IndexOf("My Very Long S " + ColorsCustom.greenBright);
+			Assert.Equal("1 / 16 " + ColorsCustom.greenBright, GUI.Screen[name - 1]);
+			Assert.Equal("Capture The Point " + ColorsCustom.greenBright, GUI.Screen[name + 1]);
+			Assert.Equal("Farm v1", GUI.Screen[name + 4]);
+		}
+
+		[Fact]
+		public void CreateBuilderServerWithNoNameIsListedByItsID()
+		{
+			Play.Run("click MAP BUILDER SERVERS", "click CREATE SERVER", "click CREATE NOW", "frames 2");
+			Assert.Equal(Scenes.BuilderScene, Application.loadedLevelName);
+			Assert.True(BuilderUtils.IsInBuilderModeOnline());
+			Room room = GameManager.thisInstance.currentConnection.Room;
+			Assert.Equal(GameManager.builderRoomType, room.RoomType);
+			Assert.Equal("18", room.RoomData["MapID"]);
+			Play.Run("send Builder OpenMenu", "click MAP BUILDER SERVERS");
+			Assert.True(Play.Shows(room.Id + " " + ColorsCustom.cyanBright));
+		}
+
+		[Fact]
 		public void VoiceRoomsListCreateJoinAndTalk()
 		{
 			Play.Run("click VOICE", "frames 1");
