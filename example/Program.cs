@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using System.Text.RegularExpressions;
 using PlayerIOClient;
 using UnityEngine;
 
@@ -18,7 +19,7 @@ namespace Example
 		public static void Main(string[] args)
 		{
 			string scene = args.Length > 0 ? args[0] : "start";
-			Start(scene == "builder" ? Scenes.BuilderScene : scene == "map" ? Scenes.GameMapScene : Scenes.StartScene);
+			Start(scene == "builder" ? Scenes.BuilderScene : scene == "map" ? Scenes.GameMapScene : Scenes.StartScene, true);
 			Console.WriteLine("Scene " + Application.loadedLevelName + " started. One command a line; see README.md.");
 			Print();
 			string line;
@@ -33,10 +34,10 @@ namespace Example
 			}
 		}
 
-		/// <summary>Starts the player on a scene; what PlayerPrefs hold stays, as on disk.</summary>
-		static void Start(string scene)
+		/// <summary>Starts the player on a scene; what PlayerPrefs hold stays, as on disk, and the service runs on unless it starts fresh too.</summary>
+		static void Start(string scene, bool freshService)
 		{
-			Scenes.Setup();
+			Scenes.Setup(freshService);
 			PlayerIOService.latency = 0.3f;
 			Engine.LoadLevel(scene);
 			Engine.Step(FrameSeconds);
@@ -45,7 +46,7 @@ namespace Example
 		/// <summary>Carries out one host command.</summary>
 		public static void Run(string line)
 		{
-			string[] words = line.Split(' ');
+			string[] words = Words(line);
 			string rest = words.Length > 1 ? line.Substring(words[0].Length + 1) : string.Empty;
 			switch (words[0])
 			{
@@ -57,13 +58,20 @@ namespace Example
 				case "key": Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), words[1])); Frames(1); break;
 				case "touch": Input.AddTouch(new Touch { phase = TouchPhase.Moved, deltaPosition = new Vector2(Number(words[1]), Number(words[2])) }); Frames(1); break;
 				case "player": Player().transform.position = new Vector3(Number(words[1]), Number(words[2]), Number(words[3])); Frames(1); break;
+				case "mouse": Input.mousePosition = new Vector3(Number(words[1]), Number(words[2]), 0); Frames(1); break;
 				case "send": Send(Find(words[1]), words[2], words.Length > 3 ? string.Join(" ", words.Skip(3)) : null); Frames(1); break;
 				case "set": Set(Find(words[1]), words.Length > 2 ? rest.Substring(words[1].Length + 1) : string.Empty); Frames(1); break;
 				case "server": Server(words[1], words.Skip(2).ToArray()); Frames(1); break;
-				case "restart": Start(Application.loadedLevelName); break;
-				case "show": if (words[1] == "settings") ShowSettings(); else Show(Find(words[1])); break;
+				case "restart": Start(Application.loadedLevelName, words.Length > 1 && words[1] == "fresh"); break;
+				case "show": if (rest == "settings") ShowSettings(); else Show(Find(rest)); break;
 				default: Console.WriteLine("? unknown command " + words[0]); break;
 			}
+		}
+
+		/// <summary>The line's words; a double-quoted group of words is one word, without its quotes.</summary>
+		static string[] Words(string line)
+		{
+			return Regex.Matches(line, "\"([^\"]*)\"|(\\S+)").Cast<Match>().Select(m => m.Groups[1].Success ? m.Groups[1].Value : m.Groups[2].Value).ToArray();
 		}
 
 		/// <summary>"TEXT" presses the first button of that text, "TEXT#N" the Nth.</summary>
@@ -95,9 +103,10 @@ namespace Example
 			return player;
 		}
 
-		/// <summary>What a scene's wiring does: a message to the object, with a number, a flag, another object's collider or text.</summary>
+		/// <summary>What a scene's wiring does: a message to the object, with a number, a flag, another object's collider (in a Collision where the receiver takes one) or text.</summary>
 		public static void Send(GameObject target, string method, string arg)
 		{
+			if (method == "OnClick" && !target.activeInHierarchy) { Console.WriteLine("! " + target.name + " is inactive: NGUI clicks only active objects"); return; }
 			object value = arg;
 			float number;
 			bool flag;
@@ -107,7 +116,9 @@ namespace Example
 			else if (float.TryParse(arg, NumberStyles.Float, CultureInfo.InvariantCulture, out number)) value = number;
 			else if (bool.TryParse(arg, out flag)) value = flag;
 			else if (arg.Split(',').Length == 2) value = new Vector2(Number(arg.Split(',')[0]), Number(arg.Split(',')[1]));
-			if (method == "OnClick") UICamera.currentTouch.pos = new Vector2(Screen.width / 2f, Screen.height / 2f);
+			if (value is Collider && target.GetComponents().Any(c => c.GetType().GetMethod(method, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic)?.GetParameters().FirstOrDefault()?.ParameterType == typeof(Collision)))
+				value = new Collision { collider = (Collider)value };
+			if (method == "OnClick") UICamera.currentTouch.pos = Input.mousePosition;
 			target.SendMessage(method, value);
 		}
 
@@ -153,8 +164,13 @@ namespace Example
 				{
 					GameManager client = (GameManager)c;
 					state += " room=" + (client.currentConnection == null ? "none" : client.currentConnection.Room.Id) + " voice=" + (client.voiceConnection == null ? "none" : client.voiceConnection.Room.Id)
-						+ " players=" + string.Join(",", GameManager.players.Keys) + " voicePlayers=" + string.Join(",", GameManager.voicePlayers.Keys) + " creator=" + client.gameServerCreator + " clan=" + GameManager.gameServerClanID;
+						+ " players=" + string.Join(",", GameManager.players.Keys) + " voicePlayers=" + string.Join(",", GameManager.voicePlayers.Keys) + " creator=" + client.gameServerCreator + " clan=" + GameManager.gameServerClanID
+						+ " mode=" + GameManager.currentGameMode + " team=" + GameManager.myTeamID;
 				}
+				if (c is GUIDisplay) state += " username=" + GameManager.username + " XP=" + GameManager.yourXP + " level=" + GameManager.yourLevel + " virtual=" + GameManager.userVirtualBalance + " premium=" + GameManager.userPremiumBalance;
+				if (c is CommonTextureDatabase) state += " textures=" + (CommonTextureDatabase._textures == null ? "none" : string.Join(",", CommonTextureDatabase._textures.Select(t => t.name)));
+				if (c is WaterBase) state += " waterQuality=" + ((WaterBase)c).waterQuality;
+				if (c is SunShafts) state += " sun=" + (((SunShafts)c).sunTransform == null ? "none" : ((SunShafts)c).sunTransform.name);
 				if (c is mset.Sky) state += " intensity=" + ((mset.Sky)c).appliedIntensity;
 				if (c is UITweener) state += " duration=" + ((UITweener)c).duration;
 				if (c is MeshFilter && ((MeshFilter)c).mesh.colors32.Length > 0) state += " vertexColor=" + ((MeshFilter)c).mesh.colors32[0];

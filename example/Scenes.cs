@@ -33,19 +33,25 @@ namespace Example
 			return new[] { new MapProfile { mapID = "18", mapName = "Builder", mapVersionNumber = 105, sceneName = BuilderScene, songName = "Builder" } };
 		}
 
-		/// <summary>A fresh player with every scene registered under the names MapManager's profiles give, and the service's other servers.</summary>
-		public static void Setup()
+		/// <summary>A fresh player with every scene registered under the names MapManager's profiles give; a fresh service with its seeded accounts and rooms, or the one running on with the old player's connections closed.</summary>
+		public static void Setup(bool freshService = true)
 		{
 			Engine.Reset();
-			PlayerIOService.Reset();
-			PlayerIOService.DefineIndex(GameManager.mapsTable, "UIndex", "U");
 			ResetGameState();
+			if (!freshService) PlayerIOService.DropClients();
+			else SeedService();
 			Engine.RegisterScene(StartScene, BuildStart);
 			foreach (MapProfile map in GameMaps()) Engine.RegisterScene(map.sceneName, BuildGameMap);
 			foreach (MapProfile map in BuilderMaps()) Engine.RegisterScene(map.sceneName, BuildBuilder);
 			foreach (MapProfile map in GameMaps()) Resources.Register("Sounds/" + map.songName, new AudioClip { name = map.songName });
 			foreach (MapProfile map in BuilderMaps()) Resources.Register("Sounds/" + map.songName, new AudioClip { name = map.songName });
 			Resources.Register("Props/Crate", Blank("Crate", Vector3.zero, true));
+		}
+
+		static void SeedService()
+		{
+			PlayerIOService.Reset();
+			PlayerIOService.DefineIndex(GameManager.mapsTable, "UIndex", "U");
 			PlayerIOService.AddAccount("alice", "secret", "alice@example.com");
 			PlayerIOService.AddRoom("TownTDM", GameManager.gameRoomType, 3, RoomData("1", "Town", 100, GameManager.GameModeTypes.TDM, 8, "Town Fights", "simplebob"));
 			PlayerIOService.AddRoom("FarmFull", GameManager.gameRoomType, 8, RoomData("2", "Farm", 100, GameManager.GameModeTypes.SurvivalMMO, 8, "Full Farm", "kongcarol"));
@@ -126,7 +132,7 @@ namespace Example
 		{
 			GameObject menuCamera = Obj("MenuCamera", new Vector3(0, 10, -10));
 			menuCamera.tag = "MainCamera";
-			menuCamera.AddComponent<Camera>();
+			menuCamera.AddComponent<Camera>().cullingMask = ~(1 << 5);
 			menuCamera.AddComponent<AudioListener>();
 
 			GameObject gm = Obj("GameManager", Vector3.zero);

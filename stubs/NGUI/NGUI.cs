@@ -68,7 +68,11 @@ public class UITweener : MonoBehaviour
 	public float duration = 1f;
 }
 
-public class UIRoot : MonoBehaviour { }
+/// <summary>Scales itself so that a unit under it is a screen pixel, as NGUI's pixel-perfect root does.</summary>
+public class UIRoot : MonoBehaviour
+{
+	void Awake() { float scale = 2f / Screen.height; transform.localScale = new Vector3(scale, scale, scale); }
+}
 public class UIScrollView : MonoBehaviour { }
 
 public class UICamera : MonoBehaviour

@@ -31,6 +31,8 @@ namespace PlayerIOClient
 		static readonly List<KeyValuePair<float, Action>> pending = new List<KeyValuePair<float, Action>>();
 
 		public static void Reset() { accounts.Clear(); rooms.Clear(); tables.Clear(); indexes.Clear(); mails.Clear(); pending.Clear(); latency = 0; }
+		/// <summary>The player's process ended: its connections close and its unanswered requests are dropped; accounts, rooms and tables stay.</summary>
+		public static void DropClients() { foreach (Room room in rooms) foreach (Connection c in room.Connections) c.Disconnect(); pending.Clear(); }
 
 		internal static void Answer(Action answer)
 		{

@@ -36,7 +36,8 @@ namespace UnityEngine
 		public static Touch GetTouch(int index) { return touches[index]; }
 
 		internal static void EndFrame() { keysDown.Clear(); touches.Clear(); }
-		internal static void Clear() { EndFrame(); mousePosition = Vector3.zero; }
+		/// <summary>The mouse starts at the screen's centre.</summary>
+		internal static void Clear() { EndFrame(); mousePosition = new Vector3(Screen.width / 2f, Screen.height / 2f, 0); }
 	}
 
 	public static class Screen

@@ -46,7 +46,12 @@ namespace Game.Tests
 			Assert.Equal("House2", Object(2).objectName);
 			Assert.Equal(-1.13f, Object(2).moTransform.position.z, 2);
 			Assert.Equal(0f, Object(2).moTransform.position.y, 3);
-			Assert.Equal(new[] { "House2" }, Children("ListButtons"));
+			Play.Run("mouse 700 300");
+			Add("Architecture", "Wall");
+			Vector3 pointed = Play.Get<Camera>("BuilderCamera").WorldToViewportPoint(Object(3).moTransform.position);
+			Assert.InRange(pointed.x * Screen.width, 699f, 701f);
+			Assert.InRange(pointed.y * Screen.height, 299f, 301f);
+			Assert.Equal(new[] { "House2", "Wall3" }, Children("ListButtons"));
 			Play.Run("set ListCategory Decorations");
 			Assert.Equal(new[] { "Lamp1" }, Children("ListButtons"));
 		}
@@ -54,16 +59,21 @@ namespace Game.Tests
 		[Fact]
 		public void ListSelectionAndEditsChangeTheObject()
 		{
+			Play.Run("mouse 700 300");
 			Add("Architecture", "Wall");
 			Play.Run("send Builder SetBuilderModeList", "send Wall1 OnClick");
 			Assert.True(Play.Find("ListGizmo").activeSelf);
 			Assert.False(Play.Find("EditGizmo").activeSelf);
+			Vector3 overWall = NGUIToolsExtended.UIPositionAtGameObjectPosition(Play.Get<Camera>("BuilderCamera"), UICamera.currentCamera, Object(1).moTransform.position);
+			float pixel = 2f / Screen.height;
+			Assert.InRange(Play.Find("ListGizmo").transform.position.x - overWall.x, -pixel, 0f);
+			Assert.InRange(Play.Find("ListGizmo").transform.position.y - overWall.y, -pixel, 0f);
 			Assert.True(BuilderListWin.instance.listButtons[1].GetComponent<ButtonProperties>().highlight.enabled);
 
 			Play.Run("send Builder SetBuilderModeEdit");
 			Assert.Equal("Wall1", Play.Get<UIInput>("EditName").value);
 			Assert.Equal("ID: 1", Play.Get<UILabel>("EditID").text);
-			Assert.Equal("-1.1", Play.Get<UIInput>("EditZ").value);
+			Assert.Equal("-9", Play.Get<UIInput>("EditZ").value);
 			Assert.Equal("1", Play.Get<UIInput>("EditFloors").value);
 			Assert.True(Play.Find("EditGizmo").activeSelf);
 
@@ -119,6 +129,8 @@ namespace Game.Tests
 			Play.Run("send Builder SetBuilderModeNone");
 			Assert.False(Play.Find("AdvancedListGizmo").activeSelf);
 			Assert.False(Play.Find("AddCollider").activeSelf);
+			Play.Run("send AddCollider OnClick");
+			Assert.Empty(BuilderActions.instance.mapObjects);
 			Play.Run("send Builder SetBuilderModeAdd");
 			Assert.True(Play.Find("AddCollider").activeSelf);
 			Play.Run("send Builder SetBuilderModeMap");

@@ -21,7 +21,7 @@ namespace Game.Tests
 		/// <summary>The server's profile of a player: level 5, 1200 XP, the given clan and ranks, on TownTDM and VoiceOne.</summary>
 		static void Profile(string id, string clanID, int rank)
 		{
-			Play.Run("server ExtendedPlayerProfile " + id + " " + id.Replace("simple", string.Empty) + " 5 1200 " + clanID + " Wolves " + rank + " " + rank + " " + rank + " 10 3 50 1 2 3 4 5 6 TownTDM VoiceOne");
+			Play.Run("server ExtendedPlayerProfile " + id + " " + id.Replace("simple", string.Empty) + " 5 1200 \"" + clanID + "\" Wolves " + rank + " " + rank + " " + rank + " 10 3 50 1 2 3 4 5 6 TownTDM VoiceOne");
 		}
 
 		[Fact]

@@ -43,8 +43,7 @@ namespace Game.Tests
 			Assert.Equal(310f, Play.Find("SpinTarget").transform.localEulerAngles.y, 2);
 			Assert.Equal(UICamera.ClickNotification.None, UICamera.currentTouch.clickNotification);
 
-			Input.mousePosition = new Vector3(Screen.width, Screen.height / 2f, 0);
-			Play.Frames(30);
+			Play.Run("mouse " + Screen.width + " " + Screen.height / 2, "frames 29");
 			Assert.True(Play.Find("PanWindow").transform.localEulerAngles.y > 4.5f);
 
 			Vector3 viewport = Play.Get<Camera>("ExampleUICamera").WorldToViewportPoint(new Vector3(3, 0, 0));
@@ -80,7 +79,7 @@ namespace Game.Tests
 		[Fact]
 		public void FirstCollisionRemovesBodyAndCollider()
 		{
-			Play.Run("send FallingBox OnCollisionEnter");
+			Play.Run("send FallingBox OnCollisionEnter Clouds");
 			Assert.Null(Play.Get<Rigidbody>("FallingBox"));
 			Assert.Null(Play.Get<Collider>("FallingBox"));
 		}

@@ -58,10 +58,10 @@ namespace Game.Tests
 			Assert.False(Play.Get<Renderer>("Furniture").enabled);
 			Assert.False(Play.Get<Collider>("InsideWalls").enabled);
 			Assert.False(Play.Find("InsideProps").activeSelf);
-			Play.Run("send TriggerVisibility OnTriggerEnter Fence");
-			Play.Find("BuildingFull").GetComponent<Renderer>().enabled = false;
-			Play.Run("send TriggerLOD OnTriggerEnter Building");
-			Assert.False(Play.Get<Renderer>("BuildingFull").enabled);
+			Debug.TakeLines();
+			Play.Run("send TriggerVisibility OnTriggerExit Fence", "send TriggerLOD OnTriggerExit Building");
+			Assert.True(Play.Get<Renderer>("BuildingFull").enabled);
+			Assert.DoesNotContain(Debug.TakeLines(), line => line.Contains("Exception"));
 		}
 
 		[Fact]

@@ -24,9 +24,9 @@ namespace Game.Tests
 			Assert.True(Play.Shows("Newest Version: 1.2"));
 			Assert.True(Play.Shows("5 Servers - 14 Players"));
 			Assert.Single(GUI.Screen, line => line == "[JOIN]");
-			Assert.True(Play.Shows("Full"));
-			Assert.True(Play.Shows("Update"));
-			Assert.True(Play.Shows("Old"));
+			Assert.Contains("Full", GUI.Screen);
+			Assert.Contains("Update " + ColorsCustom.redBright, GUI.Screen);
+			Assert.Contains("Old " + Color.gray, GUI.Screen);
 			Assert.True(Play.Shows("Town Fights"));
 			Assert.True(Play.Shows("carol"));
 			Assert.False(Play.Shows("kongcarol"));
