@@ -108,6 +108,12 @@ public class GameManager : MonoBehaviour {
 	public static int yourClanVoiceServersRank;
 	public static string yourInviteClanID = string.Empty;
 	public static string yourInviteClanName = string.Empty;
+	public static string clanProfileID = string.Empty;
+	public static string clanProfileName = string.Empty;
+	public static string clanProfileTag = string.Empty;
+	public static string clanProfileDescription = string.Empty;
+	public static string clanProfileWebSite = string.Empty;
+	public static int clanProfileTotalMembers;
 	#endregion
 
 	#region //Players and Rooms
@@ -658,6 +664,14 @@ public class GameManager : MonoBehaviour {
 			break;
 		case "ExtendedPlayerProfile":
 			SetExtendedPlayerProfile(m);
+			break;
+		case "ClanProfile":
+			clanProfileID = m.GetString(0);
+			clanProfileName = m.GetString(1);
+			clanProfileTag = m.GetString(2);
+			clanProfileDescription = m.GetString(3);
+			clanProfileWebSite = m.GetString(4);
+			clanProfileTotalMembers = m.GetInt(5);
 			break;
 		case "ClanInvite":
 			yourInviteClanID = m.GetString(0);

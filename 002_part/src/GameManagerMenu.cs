@@ -207,6 +207,7 @@ public partial class GameManagerMenu : MonoBehaviour
 			case DisplayScreenTypes.ClanList: GUI.Window(0, windowRect, ClanList, "CLANS"); break;
 			case DisplayScreenTypes.ClanApplications: GUI.Window(0, windowRect, ClanApplications, "CLAN APPLICATIONS"); break;
 			case DisplayScreenTypes.ClanCreator: GUI.Window(0, windowRect, ClanCreator, "CREATE CLAN"); break;
+			case DisplayScreenTypes.ClanProfile: GUI.Window(0, windowRect, ClanProfile, "CLAN PROFILE"); break;
 			case DisplayScreenTypes.NetPlayerProfile: GUI.Window(0, windowRect, NetPlayerProfile, "PLAYER PROFILE"); break;
 			case DisplayScreenTypes.VoiceMenu: GUI.Window(0, windowRect, VoiceMenu, "VOICE"); break;
 			case DisplayScreenTypes.VoiceServerList: GUI.Window(0, windowRect, VoiceServerList, "VOICE SERVERS"); break;
@@ -751,6 +752,25 @@ public partial class GameManagerMenu : MonoBehaviour
 		
 		GUILayout.EndVertical();
 		GUILayout.EndScrollView();
+
+		GUI.DragWindow();
+	}
+	
+	/// <summary>
+	/// The clan profile the server answered with last.
+	/// </summary>
+	void ClanProfile(int id)
+	{
+		GobalTopButtonsNavigation();
+
+		GUILayout.Label( GameManager.clanProfileTag + " " + GameManager.clanProfileName );
+		GUILayout.Label( GameManager.clanProfileTotalMembers + " Members" );
+		GUILayout.Space(6.0f);
+		GUILayout.Label( "Description:" );
+		GUILayout.Label( GameManager.clanProfileDescription, GUILayout.Width(470) );
+		GUILayout.Space(6.0f);
+		GUILayout.Label( "Web Site:" );
+		GUILayout.Label( GameManager.clanProfileWebSite, GUILayout.Width(470) );
 
 		GUI.DragWindow();
 	}

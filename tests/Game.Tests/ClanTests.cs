@@ -73,9 +73,12 @@ namespace Game.Tests
 			Assert.Equal(new[] { "Bears" }, GameManager.clanList.Values);
 			Play.Run("click Largest Clans");
 			Assert.Equal("RequestClanListByLargest", LastSent());
-			Play.Run("click PROFILE");
-			Assert.Equal("RequestClanProfileByName Bears", LastSent());
-			Assert.True(Play.Shows("[CLOSE]"));
+			Play.Run("server ClanList Bears 40 \"Night Owls\" 7", "click PROFILE#2");
+			Assert.Equal("RequestClanProfileByName Night Owls", LastSent());
+			Play.Run("server ClanProfile c7 \"Night Owls\" NO \"We fly at night\" owls.example 7");
+			Assert.Equal(new[] { "NO Night Owls", "7 Members", "Description:", "We fly at night", "Web Site:", "owls.example" }, GUI.Screen.Skip(5));
+			Play.Run("server ClanProfile c1 Bears BEAR \"Big and slow\" bears.example 40");
+			Assert.Equal(new[] { "BEAR Bears", "40 Members", "Description:", "Big and slow", "Web Site:", "bears.example" }, GUI.Screen.Skip(5));
 			Assert.False(GameManager.IsModulo(0, 9));
 			Assert.True(GameManager.IsModulo(18, 9));
 			Assert.False(GameManager.IsModulo(10, 9));
