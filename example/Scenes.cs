@@ -38,8 +38,8 @@ namespace Example
 		{
 			Engine.Reset();
 			ResetGameState();
-			if (!freshService) PlayerIOService.DropClients();
-			else SeedService();
+			if (freshService) SeedService();
+			else PlayerIOService.DropClients();
 			Engine.RegisterScene(StartScene, BuildStart);
 			foreach (MapProfile map in GameMaps()) Engine.RegisterScene(map.sceneName, BuildGameMap);
 			foreach (MapProfile map in BuilderMaps()) Engine.RegisterScene(map.sceneName, BuildBuilder);

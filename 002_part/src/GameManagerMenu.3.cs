@@ -531,15 +531,13 @@ public partial class GameManagerMenu : MonoBehaviour {
         // Only the modes that are available can be chosen; selectedGameModeListID counts within
         // them.
         List<int> availableModes = new List<int>();
-        List<string> availableModeNames = new List<string>();
         for (int i = 0; i < GameManager.gameModeAvailableTypes.Length; i++) {
             if (GameManager.gameModeAvailableTypes[i]) {
                 availableModes.Add(i);
-                availableModeNames.Add(GameManager.GameModeStringTypes[i]);
             }
         }
         GUILayout.Label("Game Mode:");
-        selectedGameModeListID = SelectionButtons(availableModeNames.ToArray(), selectedGameModeListID, 110);
+        selectedGameModeListID = SelectionButtons(availableModes.ConvertAll(mode => GameManager.GameModeStringTypes[mode]).ToArray(), selectedGameModeListID, 110);
 
         string[] maxPlayersNames = new string[maxPlayersTypes.Length];
         for (int i = 0; i < maxPlayersTypes.Length; i++) {

@@ -25,14 +25,11 @@ public class MapManager : MonoBehaviour {
 	/// other. Null for a map this client does not have.
 	/// </summary>
 	public static MapProfile GetMapProfile(string passedMapID, bool passedIsEditor){
-		foreach(MapProfile profile in Profiles(passedIsEditor)){
-			if(profile.mapID == passedMapID){
-				return profile;
-			}
-		}
-		foreach(MapProfile profile in Profiles(!passedIsEditor)){
-			if(profile.mapID == passedMapID){
-				return profile;
+		foreach(bool isEditor in new bool[]{ passedIsEditor, !passedIsEditor }){
+			foreach(MapProfile profile in Profiles(isEditor)){
+				if(profile.mapID == passedMapID){
+					return profile;
+				}
 			}
 		}
 		return null;
