@@ -547,6 +547,7 @@ public class GameManager : MonoBehaviour {
 
 			if(record == null){
 				menu.loginTitleMessage = "Map " + passedMapID + " not found";
+				BuilderManager.instance.currentMapIsNew = true;
 				return;
 			}
 
@@ -672,6 +673,7 @@ public class GameManager : MonoBehaviour {
 			clanProfileDescription = m.GetString(3);
 			clanProfileWebSite = m.GetString(4);
 			clanProfileTotalMembers = m.GetInt(5);
+			showProfiles = true;
 			break;
 		case "ClanInvite":
 			yourInviteClanID = m.GetString(0);

@@ -763,14 +763,18 @@ public partial class GameManagerMenu : MonoBehaviour
 	{
 		GobalTopButtonsNavigation();
 
-		GUILayout.Label( GameManager.clanProfileTag + " " + GameManager.clanProfileName );
-		GUILayout.Label( GameManager.clanProfileTotalMembers + " Members" );
-		GUILayout.Space(6.0f);
-		GUILayout.Label( "Description:" );
-		GUILayout.Label( GameManager.clanProfileDescription, GUILayout.Width(470) );
-		GUILayout.Space(6.0f);
-		GUILayout.Label( "Web Site:" );
-		GUILayout.Label( GameManager.clanProfileWebSite, GUILayout.Width(470) );
+		// The fields wait for the answer, which sets showProfiles again.
+		if(GameManager.showProfiles)
+		{
+			GUILayout.Label( GameManager.clanProfileTag + " " + GameManager.clanProfileName );
+			GUILayout.Label( GameManager.clanProfileTotalMembers + " Members" );
+			GUILayout.Space(6.0f);
+			GUILayout.Label( "Description:" );
+			GUILayout.Label( GameManager.clanProfileDescription, GUILayout.Width(470) );
+			GUILayout.Space(6.0f);
+			GUILayout.Label( "Web Site:" );
+			GUILayout.Label( GameManager.clanProfileWebSite, GUILayout.Width(470) );
+		}
 
 		GUI.DragWindow();
 	}

@@ -10,8 +10,11 @@ public class MapManager : MonoBehaviour {
 	public MapProfile[] mapProfiles;
 	public MapProfile[] mapProfilesEdit;
 
+	// A MapManager already there, such as the one living on across scenes, stays the instance.
 	void Awake () {
-		instance = this;
+		if(instance == null){
+			instance = this;
+		}
 	}
 
 	void OnDestroy () {

@@ -77,6 +77,8 @@ namespace Game.Tests
 			Assert.Equal("RequestClanProfileByName Night Owls", LastSent());
 			Play.Run("server ClanProfile c7 \"Night Owls\" NO \"We fly at night\" owls.example 7");
 			Assert.Equal(new[] { "NO Night Owls", "7 Members", "Description:", "We fly at night", "Web Site:", "owls.example" }, GUI.Screen.Skip(5));
+			Play.Run("click CLAN", "click VIEW LIST OF CLANS", "click PROFILE#1");
+			Assert.Empty(GUI.Screen.Skip(5));
 			Play.Run("server ClanProfile c1 Bears BEAR \"Big and slow\" bears.example 40");
 			Assert.Equal(new[] { "BEAR Bears", "40 Members", "Description:", "Big and slow", "Web Site:", "bears.example" }, GUI.Screen.Skip(5));
 			Assert.False(GameManager.IsModulo(0, 9));

@@ -198,11 +198,13 @@ namespace Game.Tests
 			Assert.Empty(BuilderActions.instance.mapObjects);
 			Assert.Equal("Copy", BuilderManager.instance.currentMapProfile.mapName);
 
-			Play.Run("send Builder RequestDeleteCurrentMap");
+			Play.Run("send Builder LoadMap", "send Builder RequestDeleteCurrentMap");
 			Assert.Null(Record(mapID.ToString()));
 			Assert.Equal("New Map", Play.Get<UILabel>("MapName").text);
 			Assert.Equal(0, MapWin.instance.selectedMapID);
-			Play.Run("send Builder RequestBuilderLoadMap", "send Builder SaveMap");
+			PlayerIOService.latency = 0.3f;
+			Play.Run("send Copy OnClick", "send Builder RequestBuilderLoadMap", "frames 4", "send Builder SaveMap");
+			Assert.Equal("Map " + mapID + " not found", GameManagerMenu.thisInstance.loginTitleMessage);
 			Assert.True(Play.Find("MapSaveAs").activeSelf);
 			Assert.Null(Record("0"));
 		}

@@ -112,6 +112,11 @@ namespace Game.Tests
 			Assert.Equal(0, Menu.selectedGameModeListID);
 			Play.Run("click MENU", "click GAME SERVERS", "click CREATE SERVER");
 			Assert.Equal(GameManagerMenu.DisplayScreenTypes.ServerCreatorMaps, Menu.displayScreenType);
+
+			Play.Run("click MENU", "click GAME SERVERS", "click JOIN", "send GameManager SetDeadControls", "click GAME SERVERS");
+			Assert.True(Play.Shows("Town Fights"));
+			Play.Run("click CREATE SERVER");
+			Assert.True(Play.Shows("[Farm]"));
 		}
 
 		[Fact]
