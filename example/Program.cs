@@ -15,11 +15,13 @@ namespace Example
 		static List<string> lastScreen = new List<string>();
 		static readonly Dictionary<Connection, int> printedMessages = new Dictionary<Connection, int>();
 		static int printedPlays, printedGizmos;
+		static string startScene;
 
 		public static void Main(string[] args)
 		{
 			string scene = args.Length > 0 ? args[0] : "start";
-			Start(scene == "builder" ? Scenes.BuilderScene : scene == "map" ? Scenes.GameMapScene : Scenes.StartScene, true);
+			startScene = scene == "builder" ? Scenes.BuilderScene : scene == "map" ? Scenes.GameMapScene : Scenes.StartScene;
+			Start(startScene, true);
 			Console.WriteLine("Scene " + Application.loadedLevelName + " started. One command a line; see README.md.");
 			Print();
 			string line;
@@ -62,7 +64,7 @@ namespace Example
 				case "send": Send(Find(words[1]), words[2], words.Length > 3 ? string.Join(" ", words.Skip(3)) : null); Frames(1); break;
 				case "set": Set(Find(words[1]), words.Length > 2 ? rest.Substring(words[1].Length + 1) : string.Empty); Frames(1); break;
 				case "server": Server(words[1], words.Skip(2).ToArray()); Frames(1); break;
-				case "restart": Start(Application.loadedLevelName, words.Length > 1 && words[1] == "fresh"); break;
+				case "restart": Start(startScene, words.Length > 1 && words[1] == "fresh"); break;
 				case "show": if (rest == "settings") ShowSettings(); else Show(Find(rest)); break;
 				default: Console.WriteLine("? unknown command " + words[0]); break;
 			}
