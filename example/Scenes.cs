@@ -332,7 +332,7 @@ namespace Example
 
 			DoorControllerSliding sliding = Obj("DoorSliding", new Vector3(10, 0, -5)).AddComponent<DoorControllerSliding>();
 			sliding.objectToSlide = Blank("SlidingPanel", new Vector3(10, 0, -5), false, sliding.transform);
-			sliding.keysToOpen = new[] { gold, silver };
+			sliding.keysToOpen = new[] { gold, null, silver };
 			sliding.allKeysMustBeOwned = true;
 			sliding.linkedColliders = new GameObject[0];
 

@@ -263,7 +263,7 @@ public class DayAndNight : MonoBehaviour
   }
 
   /// <summary>
-  /// The shadow event is only removed when a VehicleManager still exists, even though it was added
+  /// The shadow event is removed whether or not a VehicleManager still exists, as it was added
   /// without that check.
   /// </summary>
   void OnDestroy()
@@ -271,11 +271,11 @@ public class DayAndNight : MonoBehaviour
     if(VehicleManager.thisInstance!=null)
     {
       VehicleManager.UpdateCameraSelectedEvent-=this.UpdateCameraReference;
+    }
 
-      if(QualityManager.instance!=null)
-      {
-        QualityManager.UpdateShadowQualityEvent-=this.UpdateShadowQuality;
-      }
+    if(QualityManager.instance!=null)
+    {
+      QualityManager.UpdateShadowQualityEvent-=this.UpdateShadowQuality;
     }
   }
 

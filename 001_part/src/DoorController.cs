@@ -30,10 +30,11 @@ public class DoorController : MonoBehaviour {
 	
 	public void TriggerNear () {
 		if(allKeysMustBeOwned){
-			// True once a required key is missing; an empty keysToOpen opens the door.
+			// True once a required key is missing; an empty keysToOpen opens the door and null entries
+			// are skipped.
 			bool keyCondition = false;
 			for(int keyIndex = 0; keyIndex < keysToOpen.Length; keyIndex++){
-				if(!keysToOpen[keyIndex].isOwned){
+				if(keysToOpen[keyIndex] != null && !keysToOpen[keyIndex].isOwned){
 					keyCondition = true;
 					break;
 				}

@@ -65,7 +65,7 @@ public class DoorControllerSliding : DoorController {
 	
 	public override void CloseDoor () {
 		if(doorIsOpen && !doorIsInMotion){
-			doorIsInMotion = false;
+			doorIsInMotion = true;
 			
 			Vector3 destinationLocation = objectToSlide.transform.localPosition;
 			destinationLocation.y = 0f;

@@ -111,7 +111,7 @@ public class DoorControllerStandard : DoorController
   {
     if(doorIsOpen && !doorIsInMotion)
     {
-      doorIsInMotion=false;
+      doorIsInMotion=true;
 
       // Closing adds 90 degrees back; SetDoorIsClosed snaps X to exactly 0 when the tween step
       // completes.

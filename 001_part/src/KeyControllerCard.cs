@@ -30,6 +30,12 @@ public class KeyControllerCard : KeyController
       // Assumes keyCard is assigned whenever a color holder is set.
       keyCard.GetComponent<Renderer>().material.color=keyCardColor;
     }
+
+    // A card marked owned in the scene is hidden straight away at start, as in KeyController.
+    if(isOwned)
+    {
+      CollectCard();
+    }
 	}
 
 }

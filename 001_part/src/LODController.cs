@@ -18,6 +18,10 @@ public class LODController : MonoBehaviour {
 		QualityManager.UpdateBuildingVisibilityEvent += SetAllObjectsActive;
 	}
 	
+	void OnDestroy () {
+		QualityManager.UpdateBuildingVisibilityEvent -= SetAllObjectsActive;
+	}
+	
 	void Start () {
 		// Starts hidden until a trigger or quality change shows it.
 		SetAllObjectsActive(false);

@@ -64,13 +64,13 @@ public class QuickLODController : MonoBehaviour {
 				if(lod0.enabled == true || lod1.enabled == false){
 					lod0.enabled = false;
 					lod1.enabled = true;
+				}
 					
-					// With a see distance of 300, the weapon detail hides beyond 100.
-					if(dist > GameManager.playerSeeDistance / 3){
-						weaponLod0.enabled = false;
-					} else {	
-						weaponLod0.enabled = true;
-					}
+				// With a see distance of 300, the weapon detail hides beyond 100.
+				if(dist > GameManager.playerSeeDistance / 3){
+					weaponLod0.enabled = false;
+				} else {	
+					weaponLod0.enabled = true;
 				}
 				
 				// SHOW CLOSE

@@ -17,6 +17,10 @@ public class TriggerManager : MonoBehaviour {
 		UpdateTriggerDistances(QualityManager.cameraDrawDistanceSelectedID);
 	}
 	
+	void OnDestroy () {
+		QualityManager.UpdateCameraDrawDistanceEvent -= UpdateTriggerDistances;
+	}
+	
 	private void UpdateTriggerDistances (int passedInt) {
 		// Fixed and a little wider than the LOD sphere.
 		triggerVisibility.radius = 276f;

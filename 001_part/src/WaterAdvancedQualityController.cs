@@ -29,9 +29,11 @@ public class WaterAdvancedQualityController : MonoBehaviour {
 
 			if(cachedAllowEffectAdvancedWater){
 			highQualityWater.SetActive(true);
+			lowQualityWater.SetActive(false);
 			
 		} else {
 			highQualityWater.SetActive(false);
+			lowQualityWater.SetActive(true);
 		}
 		
 	}

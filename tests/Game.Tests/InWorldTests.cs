@@ -41,6 +41,13 @@ namespace Game.Tests
 			QualityManager.cameraDrawDistanceSelectedID++;
 			Assert.Equal(40f, Play.Get<SphereCollider>("TriggerInsideDetail").radius);
 			Assert.False(Play.Get<Renderer>("BuildingBox").enabled);
+
+			SphereCollider oldTrigger = Play.Get<SphereCollider>("TriggerInsideDetail");
+			Application.LoadLevel(Scenes.GameMapScene);
+			Play.Frames(1);
+			QualityManager.cameraDrawDistanceSelectedID = 1;
+			Assert.Equal(80f, Play.Get<SphereCollider>("TriggerInsideDetail").radius);
+			Assert.Equal(40f, oldTrigger.radius);
 		}
 
 		[Fact]
@@ -120,6 +127,15 @@ namespace Game.Tests
 			Assert.False(Play.Get<Light>("Sun").enabled);
 			GameManager.allowEffectAdvancedTextures = true;
 			Assert.Same(Play.Find("Sun").transform, Play.Get<SunShafts>("PlayerCamera").sunTransform);
+			Play.Find("PlayerCamera").tag = "Untagged";
+			GameObject laterSun = new GameObject("LaterSun");
+			laterSun.AddComponent<SunShaftGetMainCamera>();
+			Debug.TakeLines();
+			Play.Frames(2);
+			Assert.DoesNotContain(Debug.TakeLines(), line => line.Contains("Exception"));
+			Play.Find("PlayerCamera").tag = "MainCamera";
+			Play.Frames(1);
+			Assert.Same(laterSun.transform, Play.Get<SunShafts>("PlayerCamera").sunTransform);
 
 			Play.Run("send SunshineLoader LoadPrefab");
 			Assert.True(Sunshine.Instance.enabled);
