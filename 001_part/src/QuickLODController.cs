@@ -21,8 +21,8 @@ public class QuickLODController : MonoBehaviour {
 	// Use this for initialization
 	void Start () {
 
-		// One of these tags must exist whenever no FPS player is set, since Update then measures
-		// from target.
+		// Without an FPS player, Update measures from target, found here by one of these tags; with
+		// neither, the last distance stands.
 		if(GameObject.FindWithTag("Player") != null){
 			GameObject playerTemp = GameObject.FindWithTag("Player");
 			target = playerTemp.transform;
@@ -45,7 +45,7 @@ public class QuickLODController : MonoBehaviour {
 
 			if(VehicleManager.currentFPSPlayer != null){
 				dist = Vector3.Distance(VehicleManager.currentFPSPlayer.transform.position, this.transform.position);
-			} else {
+			} else if(target != null){
 				dist = Vector3.Distance(target.transform.position, this.transform.position);
 			}
 

@@ -102,8 +102,8 @@ public partial class GameManagerMenu : MonoBehaviour {
                     
                     // Defaults apply when the room sends no MapVersionNumber. The display value is
                     // the integer divided by 100, e.g. 100 -> 1.00 and 101 -> 1.01. If TryParse
-                    // fails, currentMapVersion becomes 0 and the display keeps its default.
-                    float currentMapVersionDisplay = 1.01f;
+                    // fails, currentMapVersion becomes 0 and so does the display.
+                    float currentMapVersionDisplay = 1.00f;
                     int currentMapVersion = 100;
                     if (room.RoomData.ContainsKey("MapVersionNumber")) {
                         int.TryParse(room.RoomData["MapVersionNumber"], out currentMapVersion);
@@ -233,9 +233,9 @@ public partial class GameManagerMenu : MonoBehaviour {
                         GUILayout.EndHorizontal();
                         GUILayout.Space(globalButtonSpacer);
                     }
-
-                    roomLength = roomInfoList.Count;
                 }
+
+            roomLength = roomInfoList.Count;
 
         }
 

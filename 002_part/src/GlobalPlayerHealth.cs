@@ -206,7 +206,7 @@ public class GlobalPlayerHealth : MonoBehaviour
 		{
 			Debug.Log("No Spawn Points, Spawning at 0,10,0");
 			Vector3 spawnPosition = new Vector3(0,10,0);
-			Quaternion spawnRotation = new Quaternion(0,0,0,0);
+			Quaternion spawnRotation = Quaternion.identity;
 			VehicleManager.currentFPSPlayer.transform.position = spawnPosition;
 			VehicleManager.currentFPSPlayer.transform.rotation = spawnRotation;
 			StartCoroutine(SetAlive());

@@ -40,10 +40,10 @@ public class HideMeshByDistance : MonoBehaviour
             {
                 dist = Vector3.Distance(VehicleManager.currentFPSPlayer.transform.position, this.transform.position);
             }
-            else
+            else if (target != null)
             {
                 // Used when there is no FPS player; target is only set if a Player or
-                // TemporaryPlayer existed at Start.
+                // TemporaryPlayer existed at Start, else the last distance stands.
                 dist = Vector3.Distance(target.transform.position, this.transform.position);
             }
             if (dist < currentDistanceToSee)
