@@ -41,7 +41,7 @@ public class CustomMapLoader : MonoBehaviour {
 	public void RequestLoadEdittableMapsList(){
 
 		if(GameManager.thisInstance != null){
-			GameManager.thisInstance.pioCurrentLoginClient.BigDB.LoadRange("MapsB", "UIndex", null, GameManager.yourPlayerID, GameManager.yourPlayerID, 100, delegate(DatabaseObject[] resultArray) {
+			GameManager.thisInstance.pioCurrentLoginClient.BigDB.LoadRange(GameManager.mapsTable, "UIndex", null, GameManager.yourPlayerID, GameManager.yourPlayerID, 100, delegate(DatabaseObject[] resultArray) {
 				
 				if(resultArray != null){
 					
@@ -126,10 +126,10 @@ public class CustomMapLoader : MonoBehaviour {
 	
 	public long GetTotalMillisecondsSinceEpoch(){
 
-		// Local time is used despite the variable name, so ids shift with the machine's time zone.
-		DateTime currentUTCDateTime = DateTime.Now;
+		// Local time is used, so ids shift with the machine's time zone.
+		DateTime currentDateTime = DateTime.Now;
 		DateTime baseDate = Convert.ToDateTime("9/28/2014 8:00:00 AM", CultureInfo.InvariantCulture);
-		TimeSpan ts = currentUTCDateTime.Subtract(baseDate);
+		TimeSpan ts = currentDateTime.Subtract(baseDate);
 
 		return (long)ts.TotalMilliseconds;
 	}

@@ -96,7 +96,7 @@ public class PickupItemPoint : MonoBehaviour {
 		if(Time.time > lastTime+updateFrequency){
 
 
-			lastTime = (float)Time.time;
+			lastTime = Time.time;
 				
 		
 			if(allowedToUpdateState > 0){

@@ -26,7 +26,7 @@ public class TriggerManager : MonoBehaviour {
 		triggerVisibility.radius = 276f;
 		triggerLOD.radius = 256f;
 		// Setting 0 gives 40, setting 2 gives 120.
-		triggerInsideDetailObjects.radius = 40f + ((float)passedInt * 40f);
+		triggerInsideDetailObjects.radius = 40f + passedInt * 40f;
 	}
 	
 }
