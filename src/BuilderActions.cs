@@ -318,9 +318,8 @@ public class BuilderActions : MonoBehaviour
 				mapObjects[passedObjectID].subMapObjects[subMapCount].mapObjectProperties.EnableFirstFloorOnlyObjects(false);
 				mapObjects[passedObjectID].subMapObjects[subMapCount].mapObjectProperties.EnableFirstFloorExcludedObjects(true);
 				
-				// Checked before the new entry is stored at index subMapCount, so Count - 1 here
-				// is the old top index and this branch does not run for the floor being added.
-				// Every added floor therefore takes the mid-floor branch.
+				// Checked after the new entry is stored at index subMapCount, so Count - 1 here
+				// is the new floor's index and every added floor takes the top-floor branch.
 				if(subMapCount == mapObjects[passedObjectID].subMapObjects.Count - 1) //Is the last floor
 				{
 					mapObjects[passedObjectID].subMapObjects[subMapCount].mapObjectProperties.EnableRoofOnlyObjects(true);

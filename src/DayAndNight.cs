@@ -68,7 +68,8 @@ public class DayAndNight : MonoBehaviour
   }
 
   /// <summary>
-  /// Cycle step; runs about every 0.5 seconds while cycleWeather is set.
+  /// Cycle step for about every 0.5 seconds while cycleWeather is set; Unity does not call
+  /// FixedUpdateOld, so the cycle never runs.
   /// </summary>
   void FixedUpdateOld()
   {

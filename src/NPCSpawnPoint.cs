@@ -31,7 +31,7 @@ public class NPCSpawnPoint : MonoBehaviour
   private int distanceToPickupItem=3;
 
   /// <summary>
-  /// This field and most others below are never read in the shown code.
+  /// Never read, like the distances above.
   /// </summary>
   private float respawnTime=120;
 
