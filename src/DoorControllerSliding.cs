@@ -88,7 +88,7 @@ public class DoorControllerSliding : DoorController {
 	/// <summary>
 	/// Snaps to the exact end so tween rounding doesn't leave a gap.
 	/// </summary>
-	public virtual void SetDoorIsOpen () {
+	public override void SetDoorIsOpen () {
 		Vector3 destinationLocation = objectToSlide.transform.localPosition;
 		destinationLocation.y = -3.7f;
 		objectToSlide.transform.localPosition = destinationLocation;

@@ -149,7 +149,7 @@ public class DoorControllerStandard : DoorController
   /// Tween completion callback: pins X to 270 so rounding in the tween cannot accumulate across
   /// cycles, then clears the motion flag.
   /// </summary>
-  public  virtual void SetDoorIsOpen()
+  public override void SetDoorIsOpen()
   {
     if(doorWing!=null)
     {
