@@ -103,7 +103,7 @@ public class VehicleEntrancePoint : MonoBehaviour {
 				
 				// lastTime holds the next due time, so visibility is checked about once per
 				// second.
-				lastTime = Time.time + 1;
+				lastTime = Time.time + updateFrequency;
 			}
 			
 		}
